@@ -1,0 +1,169 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using DG.Tweening;
+using UnityEngine.UI;
+using brameTia;
+
+public class subwayDriveM : MonoBehaviour {
+
+	private Transform trans;
+	private bool koalaboySucceed;
+	private bool koalagirlSucceed;
+	private bool gameisEnd = true;
+	public enum moveDirection{
+		left,
+		right,
+		up,
+		down,
+		none,
+		all
+	}
+
+	private Vector2 targetfinalPos = Vector2.zero;
+	private Vector2 targetPos = new Vector2(0f, 110f);
+	private float distanceThreshold = 200f;
+	private Vector2 initializedPos = Vector2.zero;
+
+	private string currentTarget = string.Empty;
+	private Vector2 firstPos = Vector2.zero;
+
+	void Start() {
+		transform.Find ("train").GetComponent<RectTransform> ().DOAnchorPosX (-280, 2f, false).OnComplete (delegate() {
+			transform.Find ("bg2/door").GetComponent<Image> ().DOFade (0f, 0.5f);
+			gameisEnd = false;
+			if(TipsManager.instance.GetisShowTips()&&TipsManager.instance.GetdrivegameTip()){
+				transform.Find ("tip").GetComponent<RectTransform> ().DOAnchorPos(new Vector2(-43f,-5f),2f).SetLoops(-1);
+				transform.Find ("tip").gameObject.SetActive(true);
+			}
+		});
+	}
+
+	void Update() {
+		if (!gameisEnd) {
+			if (Input.GetMouseButtonDown (0)) {
+				if (transform.Find ("tip").gameObject.activeSelf) {
+					transform.Find ("tip").gameObject.SetActive (false);
+					transform.Find ("tip").GetComponent<RectTransform> ().DOKill ();
+				}
+				RaycastHit2D hit0 = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.zero);
+				if (hit0.collider != null&&hit0.collider.gameObject.tag == "drivegame") {
+					if (hit0.collider.gameObject.name == "koala_boy"||hit0.collider.gameObject.name == "koala_girl") {
+						brameTia.AudioManager.instance.PlayButtonSound ();
+					}
+				}
+			}
+			if (Input.GetMouseButton(0)) {
+				RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.zero);
+				if (hit.collider != null&&hit.collider.gameObject.tag == "drivegame") {
+					if (hit.collider.gameObject.name == "koala_boy") {
+						trans = hit.collider.gameObject.transform;
+						transform.Find ("koala_boy").GetComponent<Animator> ().CrossFade ("normal", 0.01f);
+						transform.Find ("koala_boy").transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+						targetfinalPos = transform.Find ("koala_boy").GetComponent<RectTransform>().anchoredPosition;
+						transform.Find ("koala_boy").GetComponent<RectTransform>().anchoredPosition3D = new Vector3(targetfinalPos.x, targetfinalPos.y, 0f);
+					} else if (hit.collider.gameObject.name == "koala_girl") {
+						trans = hit.collider.gameObject.transform;
+						transform.Find ("koala_girl").GetComponent<Animator> ().CrossFade ("normal", 0.01f);
+						transform.Find ("koala_girl").transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+						targetfinalPos = transform.Find ("koala_girl").GetComponent<RectTransform>().anchoredPosition;
+						transform.Find ("koala_girl").GetComponent<RectTransform>().anchoredPosition3D = new Vector3(targetfinalPos.x, targetfinalPos.y, 0f);
+					} else if (hit.collider.gameObject.name == "btn_complete") {
+						if (currentTarget != "complete") {
+							currentTarget = "complete";
+							firstPos = Input.mousePosition;
+						}
+						else {
+							if (GetMoveDirection (firstPos, Input.mousePosition) == moveDirection.down && Vector2.Distance(firstPos, Input.mousePosition) > 5f) {
+								gameisEnd = true;
+								brameTia.AudioManager.instance.PlaySound ("siren_sound");
+								transform.Find("btn_complete").GetComponent<RectTransform>().DOAnchorPosY(-120f, 2f, false).SetEase(Ease.OutBounce).OnComplete(delegate() {
+									transform.Find("train").GetComponent<RectTransform>().DOAnchorPosX(1400f, 2f, false).SetEase(Ease.InQuart).OnComplete(delegate() {
+										transform.Find("levelanimation").gameObject.SetActive(true);
+										transform.Find("levelanimation/LevelUp2").GetComponent<LevelUp2>().ShowLevelUp();
+										StartCoroutine(FinishDrive());
+									});
+								});
+							}
+						}
+					}
+				}
+			}
+			if (Input.GetMouseButtonUp(0)) {
+				if (trans != null) {
+					if (Vector2.Distance (trans.GetComponent<RectTransform> ().anchoredPosition, targetPos) < distanceThreshold) {
+						brameTia.AudioManager.instance.PlaySound ("puzzle_correct_game");
+
+						if (trans.name == "koala_boy") {
+							koalaboySucceed = true;
+						} else if (trans.name == "koala_girl") {
+							koalagirlSucceed = true;
+						}
+						StartCoroutine (showStar ());
+						trans.gameObject.SetActive (false);
+						trans = null;
+						if (koalaboySucceed && koalagirlSucceed) {
+							transform.Find("btn_complete").GetComponent<RectTransform>().DOAnchorPosY(90f, 1f, false).OnComplete (delegate() {
+								transform.Find("btn_complete").GetComponent<BoxCollider2D>().enabled = true;
+							});
+						}
+					} 
+					else {
+						trans.GetComponent<Animator> ().CrossFade ("wave", 0.01f);
+						if (trans.name == "koala_boy") {
+							trans.GetComponent<RectTransform>().anchoredPosition = new Vector2(130f, -210f);
+						} else if (trans.name == "koala_girl") {
+							trans.GetComponent<RectTransform>().anchoredPosition = new Vector2(325f, -210f);
+						}
+					}
+				}
+				if (currentTarget == "complete") {
+					gameisEnd = true;
+					brameTia.AudioManager.instance.PlaySound ("siren_sound");
+					transform.Find("btn_complete").GetComponent<RectTransform>().DOAnchorPosY(-120f, 2f, false).SetEase(Ease.OutBounce).OnComplete(delegate() {
+						transform.Find("train").GetComponent<RectTransform>().DOAnchorPosX(1400f, 2f, false).SetEase(Ease.InQuart).OnComplete(delegate() {
+							transform.Find("levelanimation").gameObject.SetActive(true);
+							transform.Find("levelanimation/LevelUp2").GetComponent<LevelUp2>().ShowLevelUp();
+							StartCoroutine(FinishDrive());
+						});
+					});
+				}
+			}
+		}
+	}
+
+	IEnumerator showStar() {
+		transform.Find ("star").gameObject.SetActive (true);
+		yield return new WaitForSeconds (0.9f);
+		transform.Find ("star").gameObject.SetActive (false);
+	}
+	
+	public moveDirection GetMoveDirection(Vector2 kolaPos, Vector2 mousePos) {
+		float wholeAngle = Vector2.Angle (mousePos - kolaPos, Vector2.right);
+		if (kolaPos.y > mousePos.y) {
+			wholeAngle = 360f - wholeAngle;
+		}
+		if (wholeAngle > 315f && wholeAngle < 360f || wholeAngle > 0f && wholeAngle < 15f) {
+			return moveDirection.right;
+		} 
+		else if (wholeAngle > 15f && wholeAngle < 160f) {
+			return moveDirection.up;
+		} 
+		else if (wholeAngle > 160f && wholeAngle < 225f) {
+			return moveDirection.left;
+		} 
+		else if (wholeAngle > 225f && wholeAngle < 315f) {
+			return moveDirection.down;
+		} 
+		else {
+			return moveDirection.none;
+		}
+	}
+
+	IEnumerator FinishDrive() {
+		brameTia.AudioManager.instance.PlaySound ("game_success_sound");
+		yield return new WaitForSeconds (8f);
+		transform.gameObject.SetActive(false);
+		Destroy(transform.gameObject);
+	}
+}
