@@ -1,7 +1,48 @@
 using UnityEngine;
 
-public class IAPScript
+public class IapManager
 {
+    private const string fullversionId = "fullversion";
+
+    private static IapManager _instance;
+
+    public static IapManager instance
+    {
+        get
+        {
+            if(_instance == null)
+            {
+                _instance = new IapManager();
+            }
+            return _instance;
+        }
+    }
+
+    public IapManager()
+    {
+        PluginManager.Instance.OnPurchaseSuccessEvent += OnPurchaseSuccess;
+    }
+
+    private void OnPurchaseSuccess(string productId)
+    {
+        if (productId == fullversionId)
+        {
+            PlayerPrefs.SetInt(fullversionId, 1);
+        }
+    }
+
+    //购买完整版
+    public void BuyFullversion()
+    {
+        PurchaseById(fullversionId, SkuType.Managed);
+    }
+
+    //是否已购买完整版
+    public bool isBuyfullversion()
+    {
+        return PlayerPrefs.GetInt(fullversionId) == 1;
+    }
+
     public void SetGameObjectNameForIAP(string gameObjectName)
     {
         if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android) {
