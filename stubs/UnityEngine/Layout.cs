@@ -43,7 +43,8 @@ namespace UnityEngine
             {
                 List<string> tokens = Tokens(raw);
                 if (tokens.Count == 0) continue;
-                Line line = new Line { path = tokens[0].StartsWith("./") ? tokens[0].Substring(2) : tokens[0] };
+                string path = Unquote(tokens[0]);
+                Line line = new Line { path = path.StartsWith("./") ? path.Substring(2) : path };
                 foreach (string t in tokens.Skip(1))
                 {
                     int eq = t.IndexOf('=');
@@ -248,6 +249,10 @@ namespace UnityEngine
             Assembly engine = typeof(Component).Assembly;
             HashSet<string> seen = new HashSet<string>();
             Queue<Assembly> queue = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+            foreach (string file in System.IO.Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
+            {
+                try { queue.Enqueue(Assembly.Load(AssemblyName.GetAssemblyName(file))); } catch (Exception) { }
+            }
             while (queue.Count > 0)
             {
                 Assembly a = queue.Dequeue();

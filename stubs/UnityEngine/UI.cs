@@ -237,12 +237,12 @@ namespace UnityEngine.SceneManagement
         // Takes effect at the end of the frame; an unknown scene changes nothing.
         public static void LoadScene(string sceneName)
         {
+            Debug.Log("LoadScene " + sceneName);
             if (!File.Exists(Path.Combine(scenesPath, sceneName + ".scene")))
             {
                 Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
                 return;
             }
-            Debug.Log("LoadScene " + sceneName);
             pending = sceneName;
         }
 

@@ -1,0 +1,78 @@
+// The host's part: starts the game at example/scenes/start.scene and feeds it a user's input, one
+// command a line from standard input, printing what the game logs as it goes:
+//   wait S | click PATH | tap PATH | drag PATH X,Y | type PATH TEXT | screen | quit
+// Flags: --platform Android|IPhonePlayer, --language ChineseSimplified|... (Unity's SystemLanguage).
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+
+class Program
+{
+    static void Main(string[] args)
+    {
+        for (int i = 0; i + 1 < args.Length; i += 2)
+        {
+            if (args[i] == "--platform") Host.Platform = Enum.Parse<RuntimePlatform>(args[i + 1]);
+            else if (args[i] == "--language") Host.Language = Enum.Parse<SystemLanguage>(args[i + 1]);
+        }
+        string root = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(root, "src", "Assets"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
+        Host.Reset();
+        Host.PersistentDataPath = Path.Combine(root, "example", "save");
+        Host.Start(Path.Combine(root, "src", "Assets"), Path.Combine(root, "example", "scenes"), "start");
+
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) continue;
+            Console.WriteLine("> " + line.Trim());
+            if (words[0] == "quit") return;
+            if (words[0] == "wait")
+            {
+                Host.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+                continue;
+            }
+            if (words[0] == "screen")
+            {
+                Console.Write(Host.Screen());
+                continue;
+            }
+            GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+            if (target == null)
+            {
+                Console.WriteLine(words.Length > 1 ? "no active object " + words[1] : "unknown command " + words[0]);
+                continue;
+            }
+            switch (words[0])
+            {
+                case "click":
+                    Host.Click(target);
+                    break;
+                case "tap":
+                    Host.Press(Host.ScreenPoint(target));
+                    Host.Frame();
+                    Host.Release();
+                    Host.Frame();
+                    break;
+                case "drag":
+                    string[] xy = words.Length > 2 ? words[2].Split(',') : new string[0];
+                    if (xy.Length != 2)
+                    {
+                        Console.WriteLine("drag PATH X,Y");
+                        break;
+                    }
+                    Host.Drag(target, new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)));
+                    break;
+                case "type":
+                    target.GetComponent<InputField>().text = words.Length > 2 ? words[2] : "";
+                    break;
+                default:
+                    Console.WriteLine("unknown command " + words[0]);
+                    break;
+            }
+        }
+    }
+}
