@@ -90,6 +90,19 @@ namespace UnityEngine
             }
         }
 
+        // Runs a listener; an exception is logged, as Unity does, and the game goes on.
+        internal static void Guard(Action call)
+        {
+            try
+            {
+                call();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
+
         internal static bool SendMessage(GameObject go, string method, object value)
         {
             if (!go.activeInHierarchy) return false;

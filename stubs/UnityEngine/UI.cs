@@ -61,7 +61,7 @@ namespace UnityEngine.Events
         public void Invoke()
         {
             InvokePersistent();
-            foreach (UnityAction call in calls.ToList()) call();
+            foreach (UnityAction call in calls.ToList()) Runtime.Guard(() => call());
         }
     }
 
@@ -76,7 +76,7 @@ namespace UnityEngine.Events
         public void Invoke(T0 arg0)
         {
             InvokePersistent();
-            foreach (UnityAction<T0> call in calls.ToList()) call(arg0);
+            foreach (UnityAction<T0> call in calls.ToList()) Runtime.Guard(() => call(arg0));
         }
     }
 }

@@ -37,6 +37,11 @@ public class OpenWebPage {
 
     public void OpenPage(string url) {
         if (url == null) return;
+        if (Application.platform == RuntimePlatform.IPhonePlayer) {
+            _showWebPage(url);
+        } else {
+            Application.OpenURL(url);
+        }
     }
 
     public void OpenINS() {
@@ -57,6 +62,11 @@ public class OpenWebPage {
     }
 
     public void OpenEvaluationAppstore() {
+        if (Application.platform == RuntimePlatform.IPhonePlayer) {
+            _ViewEvaluationAppstore();
+        } else {
+            AnalyAdapter.getInstance().rateus();
+        }
     }
 
     public void ShowRestoreBox(){
@@ -73,6 +83,7 @@ public class OpenWebPage {
     {
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
+            _ShareImageToAll_Ext(message, imgBytes, imgBytes.Length);
         }
 
         else if (Application.platform == RuntimePlatform.Android)

@@ -497,6 +497,8 @@ public class GameSettingCon : MonoBehaviour {
                 transform.Find("setting").gameObject.SetActive(true);
                 date.Remove(0, date.Length);
                 transform.Find("number/txt_date").GetComponent<Text>().text = date.ToString();
+                JumpToOther();
+                currentType = confirmType.none;
             }
             else
             {
@@ -646,13 +648,13 @@ public class GameSettingCon : MonoBehaviour {
                 OpenWebPage.instance.OpenEvaluationAppstore();
                 break;
             case confirmType.facebook:
-                OpenWebPage.instance.OpenFacebook();
+                OpenWebPage.instance.OpenPage(facebookUrl);
                 break;
             case confirmType.install:
-                OpenWebPage.instance.OpenINS();
+                OpenWebPage.instance.OpenPage(instaUrl);
                 break;
             case confirmType.microblog:
-                OpenWebPage.instance.OpenWeibo();
+                OpenWebPage.instance.OpenPage(microblogUrl);
                 break;
             case confirmType.more:
                 break;
@@ -667,13 +669,13 @@ public class GameSettingCon : MonoBehaviour {
                 OpenWebPage.instance.ShareToAll(" ", shareTex.EncodeToPNG());
                 break;
             case confirmType.twitter:
-                OpenWebPage.instance.OpenTwitter();
+                OpenWebPage.instance.OpenPage(twtterUrl);
                 break;
             case confirmType.youku:
                 OpenWebPage.instance.OpenPage(youkuUrl);
                 break;
             case confirmType.youtube:
-                OpenWebPage.instance.OpenYoutube();
+                OpenWebPage.instance.OpenPage(youtubeUrl);
                 break;
         }
     }
