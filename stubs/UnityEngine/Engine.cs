@@ -220,7 +220,7 @@ namespace UnityEngine
         // Enabled box colliders of active objects, the one drawn last (later in the hierarchy) first.
         static IEnumerable<Collider2D> Colliders(int layerMask, float minDepth, float maxDepth)
         {
-            return Runtime.HierarchyOrder().Reverse()
+            return Enumerable.Reverse(Runtime.HierarchyOrder())
                 .SelectMany(t => t.gameObject.GetComponents<Collider2D>())
                 .Where(c => c.isActiveAndEnabled && (layerMask & (1 << c.gameObject.layer)) != 0
                     && c.transform.position.z >= minDepth && c.transform.position.z <= maxDepth);
@@ -267,6 +267,7 @@ namespace UnityEngine
         // Sends OnTriggerEnter2D/Stay2D/Exit2D where a trigger starts, keeps or stops touching another collider.
         internal static void Step()
         {
+            if (touching.Count == 0 && !Runtime.HierarchyOrder().Any(t => t.gameObject.components.Any(c => c is Collider2D col && col.isTrigger))) return;
             List<Collider2D> all = Colliders(AllLayers, float.NegativeInfinity, float.PositiveInfinity).ToList();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)

@@ -140,6 +140,7 @@ namespace UnityEngine
             {
                 foreach (KeyValuePair<string, string> s in line.settings) Apply(go, s.Key, s.Value, Resolve);
             }
+            Runtime.Changed();
         }
 
         static void Apply(GameObject go, string key, string value, Func<string, GameObject> resolve)

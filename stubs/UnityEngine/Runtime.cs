@@ -41,6 +41,7 @@ namespace UnityEngine
         {
             everything.Add(go);
             if (go.inScene) roots.Add(go);
+            Changed();
         }
 
         internal static void Clear()
@@ -54,6 +55,7 @@ namespace UnityEngine
             roots.Clear();
             toDestroy.Clear();
             coroutines.Clear();
+            Changed();
         }
 
         internal static GameObject GameObjectOf(Object o)
@@ -175,6 +177,7 @@ namespace UnityEngine
             if (t.parentValue != null) t.parentValue.children.Remove(t);
             else roots.Remove(t.gameObject);
             t.parentValue = parent;
+            Changed();
             if (parent != null)
             {
                 parent.children.Add(t);
@@ -192,6 +195,7 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = go;
             go.components.Add(c);
+            Changed();
             if (wake && c is Behaviour b) Refresh(b);
             return c;
         }
@@ -213,6 +217,7 @@ namespace UnityEngine
         internal static void DestroyNow(Object obj)
         {
             if (obj == null) return;
+            Changed();
             GameObject go = obj as GameObject;
             if (go == null)
             {
@@ -266,9 +271,21 @@ namespace UnityEngine
 
         // ---- find ----
 
-        internal static IEnumerable<Transform> HierarchyOrder()
+        static int version;
+        static int orderVersion = -1;
+        static List<Transform> order;
+
+        // Called on every change of the hierarchy or of an object's components.
+        internal static void Changed() { version++; }
+
+        internal static List<Transform> HierarchyOrder()
         {
-            return roots.ToList().SelectMany(r => r.transform.SelfAndDescendants());
+            if (orderVersion != version)
+            {
+                order = roots.ToList().SelectMany(r => r.transform.SelfAndDescendants()).ToList();
+                orderVersion = version;
+            }
+            return order;
         }
 
         internal static GameObject Find(string path)
@@ -300,7 +317,7 @@ namespace UnityEngine
             GameObject copy = CopyTree(source, map);
             copy.name = source.name + "(Clone)";
             if (parent != null) SetParentQuietly(copy.transform, parent);
-            else { copy.inScene = true; roots.Add(copy); }
+            else { copy.inScene = true; roots.Add(copy); Changed(); }
             foreach (Transform t in source.transform.SelfAndDescendants())
             {
                 for (int i = 0; i < t.gameObject.components.Count; i++)
@@ -314,6 +331,7 @@ namespace UnityEngine
 
         static void SetParentQuietly(Transform t, Transform parent)
         {
+            Changed();
             t.parentValue = parent;
             parent.children.Add(t);
         }
@@ -470,7 +488,16 @@ namespace UnityEngine
 
         internal static List<MonoBehaviour> LiveBehaviours()
         {
-            return HierarchyOrder().SelectMany(t => t.gameObject.components.OfType<MonoBehaviour>()).Where(b => b.isActiveAndEnabled).ToList();
+            List<MonoBehaviour> live = new List<MonoBehaviour>();
+            foreach (Transform t in HierarchyOrder())
+            {
+                if (!t.gameObject.activeInHierarchy) continue;
+                foreach (Component c in t.gameObject.components)
+                {
+                    if (c is MonoBehaviour mb && mb.enabledValue) live.Add(mb);
+                }
+            }
+            return live;
         }
 
         internal static void Starts()
