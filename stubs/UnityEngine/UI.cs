@@ -192,15 +192,29 @@ namespace UnityEngine.UI
         }
     }
 
+    public class ToggleGroup : Behaviour
+    {
+        public bool allowSwitchOff;
+        internal readonly List<Toggle> toggles = new List<Toggle>();
+
+        public bool AnyTogglesOn() { return toggles.Any(t => t.isOn); }
+    }
+
     public class Toggle : Behaviour, IPointerClickHandler
     {
         public class ToggleEvent : UnityEvent<bool> { }
 
         public ToggleEvent onValueChanged = new ToggleEvent();
+        public ToggleGroup group;
         bool m_isOn = true;
 
         public Toggle() { onValueChanged.owner = this; }
 
+        void OnEnable() { if (group != null) group.toggles.Add(this); }
+        void OnDisable() { if (group != null) group.toggles.Remove(this); }
+
+        // In an active group, a toggle switched on switches the others off, and the last one on
+        // stays on unless the group allows none; the event is sent even then, as uGUI does.
         public bool isOn
         {
             get { return m_isOn; }
@@ -208,7 +222,15 @@ namespace UnityEngine.UI
             {
                 if (m_isOn == value) return;
                 m_isOn = value;
-                onValueChanged.Invoke(value);
+                if (group != null && group.isActiveAndEnabled && isActiveAndEnabled && (m_isOn || (!group.AnyTogglesOn() && !group.allowSwitchOff)))
+                {
+                    m_isOn = true;
+                    foreach (Toggle other in group.toggles.ToList())
+                    {
+                        if (other != this) other.isOn = false;
+                    }
+                }
+                onValueChanged.Invoke(m_isOn);
             }
         }
 
