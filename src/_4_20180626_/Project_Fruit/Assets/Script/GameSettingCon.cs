@@ -519,6 +519,7 @@ public class GameSettingCon : MonoBehaviour {
         transform.Find("number/btn_quit").GetComponent<Button>().onClick.AddListener(()=> 
         {
             brameTia.AudioManager.instance.PlayButtonSound();
+            currentType = confirmType.none;
             transform.SetParent(GameManager.instance.gameObject.transform);
             gameObject.SetActive(false);
         });
