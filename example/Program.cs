@@ -1,6 +1,6 @@
 // The host's part: starts the game at example/scenes/start.scene and feeds it a user's input, one
 // command a line from standard input, printing what the game logs as it goes:
-//   wait S | click PATH | tap PATH | drag PATH X,Y | type PATH TEXT | screen | quit
+//   wait S | click PATH | tap PATH | tap X,Y | drag PATH X,Y | type PATH TEXT | screen | quit
 // Flags: --platform Android|IPhonePlayer, --language ChineseSimplified|... (Unity's SystemLanguage).
 using System;
 using System.Globalization;
@@ -38,6 +38,16 @@ class Program
             if (words[0] == "screen")
             {
                 Console.Write(Host.Screen());
+                continue;
+            }
+            string[] at = words.Length > 1 ? words[1].Split(',') : new string[0];
+            if (words[0] == "tap" && at.Length == 2 && float.TryParse(at[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+                && float.TryParse(at[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+            {
+                Host.Press(new Vector2(x, y));
+                Host.Frame();
+                Host.Release();
+                Host.Frame();
                 continue;
             }
             GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
