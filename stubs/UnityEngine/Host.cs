@@ -164,6 +164,12 @@ namespace UnityEngine
             Frame();
         }
 
+        // An animation event, as the Animator fires it: functionName is called on the object's scripts with the event.
+        public static void AnimationEvent(GameObject go, string functionName, string stringParameter = "", int intParameter = 0, float floatParameter = 0)
+        {
+            go.SendMessage(functionName, new UnityEngine.AnimationEvent { functionName = functionName, stringParameter = stringParameter, intParameter = intParameter, floatParameter = floatParameter });
+        }
+
         // The active objects, indented, with what a person would see of each.
         public static string Screen()
         {
