@@ -1,7 +1,8 @@
 // The host's part: starts the game at example/scenes/start.scene and feeds it a user's input, one
 // command a line from standard input, printing what the game logs as it goes:
 //   wait S | click PATH | tap PATH | drag PATH X,Y | type PATH TEXT | screen | quit
-// Flags: --platform Android|IPhonePlayer, --language ChineseSimplified|... (Unity's SystemLanguage).
+// Flags: --platform Android|IPhonePlayer, --language ChineseSimplified|... (Unity's SystemLanguage),
+// --scene NAME (start at example/scenes/NAME.scene instead).
 using System;
 using System.Globalization;
 using System.IO;
@@ -12,16 +13,18 @@ class Program
 {
     static void Main(string[] args)
     {
+        string first = "start";
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             if (args[i] == "--platform") Host.Platform = Enum.Parse<RuntimePlatform>(args[i + 1]);
             else if (args[i] == "--language") Host.Language = Enum.Parse<SystemLanguage>(args[i + 1]);
+            else if (args[i] == "--scene") first = args[i + 1];
         }
         string root = AppContext.BaseDirectory;
         while (!Directory.Exists(Path.Combine(root, "src", "Assets"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
         Host.Reset();
         Host.PersistentDataPath = Path.Combine(root, "example", "save");
-        Host.Start(Path.Combine(root, "src", "Assets"), Path.Combine(root, "example", "scenes"), "start");
+        Host.Start(Path.Combine(root, "src", "Assets"), Path.Combine(root, "example", "scenes"), first);
 
         string line;
         while ((line = Console.ReadLine()) != null)
