@@ -53,7 +53,7 @@ public class GameData
             {
                 GameTime = 0;
                 UIManager.instance.ShowEvalute(GameObject.Find("Canvas").transform);
-                PlayerPrefs.SetString("EvaluteTime",System.DateTime.Now.ToString("yyyy/MM/dd hh:mm:ss"));                
+                PlayerPrefs.SetString("EvaluteTime",System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));                
             }
         }
 	}
