@@ -290,4 +290,18 @@ public class PagesTests
         Assert.Contains("LoadScene " + scene, Host.Log);
         Assert.Contains("AnalyAdapter.startLevel " + level, Host.Log);
     }
+
+    [Fact]
+    public void OnAMobilePlatformTheCardGameShowsItsInterstitialAndTheNativeLoadingAd()
+    {
+        Play.ToStartMenu(RuntimePlatform.Android);
+        Host.Click(Play.Find(Menu + "btn_cardgame"));
+        Host.Frame();
+        Assert.Contains("AdAdapter.showInterstitial main", Host.Log);
+
+        Host.Click(Play.Find("Canvas/cardgame/Allcard/subway"));
+        Assert.Contains("AdAdapter.showNativeAd2 loading 284,160,568,320", Host.Log);
+        Host.Wait(3.1f);
+        Assert.Contains("AdAdapter.hideNativeAd", Host.Log);
+    }
 }
