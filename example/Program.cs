@@ -1,11 +1,12 @@
 // The host's part: starts the game at example/scenes/start.scene and feeds it a user's input, one
 // command a line from standard input, printing what the game logs as it goes:
-//   wait S | click PATH | tap PATH | drag PATH X,Y | type PATH TEXT | screen | quit
+//   wait S | click PATH | tap PATH | drag PATH X,Y | type PATH TEXT | screen | load SCENE | quit
 // Flags: --platform Android|IPhonePlayer, --language ChineseSimplified|... (Unity's SystemLanguage).
 using System;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 class Program
@@ -38,6 +39,12 @@ class Program
             if (words[0] == "screen")
             {
                 Console.Write(Host.Screen());
+                continue;
+            }
+            // Opens a scene as the editor would, for a scene nothing in the game loads (DriveTest).
+            if (words[0] == "load" && words.Length > 1)
+            {
+                SceneManager.LoadScene(words[1]);
                 continue;
             }
             GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
