@@ -1,30 +1,28 @@
 // The host's part: starts the game at example/scenes/start.scene and feeds it a user's input, one
 // command a line from standard input, printing what the game logs as it goes:
-//   wait S | click PATH | tap PATH | tap X,Y | drag PATH X,Y | type PATH TEXT | screen | quit
-// Flags: --platform Android|IPhonePlayer, --language ChineseSimplified|... (Unity's SystemLanguage),
-// --scene NAME (start at example/scenes/NAME.scene instead).
+//   wait S | click PATH | tap PATH | tap X,Y | drag PATH X,Y | type PATH TEXT | screen | load SCENE | quit
+// Flags: --platform Android|IPhonePlayer, --language ChineseSimplified|... (Unity's SystemLanguage).
 using System;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 class Program
 {
     static void Main(string[] args)
     {
-        string first = "start";
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             if (args[i] == "--platform") Host.Platform = Enum.Parse<RuntimePlatform>(args[i + 1]);
             else if (args[i] == "--language") Host.Language = Enum.Parse<SystemLanguage>(args[i + 1]);
-            else if (args[i] == "--scene") first = args[i + 1];
         }
         string root = AppContext.BaseDirectory;
         while (!Directory.Exists(Path.Combine(root, "src", "Assets"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
         Host.Reset();
         Host.PersistentDataPath = Path.Combine(root, "example", "save");
-        Host.Start(Path.Combine(root, "src", "Assets"), Path.Combine(root, "example", "scenes"), first);
+        Host.Start(Path.Combine(root, "src", "Assets"), Path.Combine(root, "example", "scenes"), "start");
 
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -50,6 +48,13 @@ class Program
                 Host.Press(new Vector2(x, y));
                 Host.Frame();
                 Host.Release();
+                Host.Frame();
+                continue;
+            }
+            // Opens a scene as the editor would, for a scene nothing in the game loads (DriveTest).
+            if (words[0] == "load" && words.Length > 1)
+            {
+                SceneManager.LoadScene(words[1]);
                 Host.Frame();
                 continue;
             }
