@@ -41,14 +41,9 @@ class Program
                 Console.Write(Host.Screen());
                 continue;
             }
-            string[] at = words.Length > 1 ? words[1].Split(',') : new string[0];
-            if (words[0] == "tap" && at.Length == 2 && float.TryParse(at[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
-                && float.TryParse(at[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+            if (words[0] == "tap" && Point(words.Length > 1 ? words[1] : "", out Vector2 at))
             {
-                Host.Press(new Vector2(x, y));
-                Host.Frame();
-                Host.Release();
-                Host.Frame();
+                Tap(at);
                 continue;
             }
             // Opens a scene as the editor would, for a scene nothing in the game loads (DriveTest).
@@ -70,19 +65,11 @@ class Program
                     Host.Click(target);
                     break;
                 case "tap":
-                    Host.Press(Host.ScreenPoint(target));
-                    Host.Frame();
-                    Host.Release();
-                    Host.Frame();
+                    Tap(Host.ScreenPoint(target));
                     break;
                 case "drag":
-                    string[] xy = words.Length > 2 ? words[2].Split(',') : new string[0];
-                    if (xy.Length != 2)
-                    {
-                        Console.WriteLine("drag PATH X,Y");
-                        break;
-                    }
-                    Host.Drag(target, new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)));
+                    if (Point(words.Length > 2 ? words[2] : "", out Vector2 to)) Host.Drag(target, to);
+                    else Console.WriteLine("drag PATH X,Y");
                     break;
                 case "type":
                     target.GetComponent<InputField>().text = words.Length > 2 ? words[2] : "";
@@ -92,5 +79,25 @@ class Program
                     break;
             }
         }
+    }
+
+    // A mouse press and release at a screen point.
+    static void Tap(Vector2 at)
+    {
+        Host.Press(at);
+        Host.Frame();
+        Host.Release();
+        Host.Frame();
+    }
+
+    // A screen point written X,Y.
+    static bool Point(string text, out Vector2 point)
+    {
+        string[] xy = text.Split(',');
+        point = Vector2.zero;
+        if (xy.Length != 2 || !float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+            || !float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y)) return false;
+        point = new Vector2(x, y);
+        return true;
     }
 }

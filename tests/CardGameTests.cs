@@ -131,10 +131,7 @@ public class CardGameTests
         Assert.Equal(-175, ((RectTransform)drive.Find("train")).anchoredPosition.x);
         Assert.True(snow.GetComponent<BoxCollider2D>().enabled);
 
-        Host.Press(Host.ScreenPoint(snow.gameObject));
-        Host.Frame();
-        Host.Release();
-        Host.Frame();
+        Play.Tap(Host.ScreenPoint(snow.gameObject));
         Assert.True(drive.Find("star").gameObject.activeSelf);
         Host.Wait(3.1f);
         Assert.Equal(0, snow.GetComponent<Image>().color.a);

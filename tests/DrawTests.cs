@@ -21,7 +21,7 @@ public class DrawTests
         Host.Frame();
         for (int i = 0; i < 3 && SceneManager.GetActiveScene().name != scene; i++)
         {
-            if (i == 0) Tap(Host.ScreenPoint(Play.Find("DrawSelect/" + train + "_train")));
+            if (i == 0) Play.Tap(Host.ScreenPoint(Play.Find("DrawSelect/" + train + "_train")));
             else
             {
                 Host.Wait(6.5f);
@@ -36,14 +36,6 @@ public class DrawTests
     {
         GameObject ring = Play.Find("Canvas/btn_complete");
         Host.Drag(ring, Host.ScreenPoint(ring) - new Vector2(0, 200));
-    }
-
-    static void Tap(Vector2 at)
-    {
-        Host.Press(at);
-        Host.Frame();
-        Host.Release();
-        Host.Frame();
     }
 
     [Fact]
@@ -65,7 +57,7 @@ public class DrawTests
         Assert.False(Play.Find("DrawSelect").transform.Find("Canvas/rateusLock").gameObject.activeSelf);
 
         GameData.instance.trainName = "ice";
-        Tap(Host.ScreenPoint(Play.Find("DrawSelect/steamtrain_train")));
+        Play.Tap(Host.ScreenPoint(Play.Find("DrawSelect/steamtrain_train")));
         Assert.Equal("steamtrain", GameData.instance.trainName);
         Assert.Equal("DrawLineMask", SceneManager.GetActiveScene().name);
     }
@@ -83,7 +75,7 @@ public class DrawTests
 
         GameObject hint = Play.Find("Canvas/hintHand");
         Vector2 onHint = Host.ScreenPoint(hint);
-        Tap(onHint);
+        Play.Tap(onHint);
         Assert.False(hint.activeSelf);
         Assert.Equal(Color.clear, At(onHint));
 
@@ -107,7 +99,7 @@ public class DrawTests
         Assert.Equal(Color.clear, At(centre + new Vector2(-100, -40)));
 
         Host.Click(pens.Find("sprayer").gameObject);
-        Tap(centre + new Vector2(-100, -40));
+        Play.Tap(centre + new Vector2(-100, -40));
         Assert.Contains("sound spray_paint_sound", Host.Log);
         Assert.Equal(red, At(centre + new Vector2(-100, -40)));
 
@@ -214,7 +206,7 @@ public class DrawTests
 
         for (int press = 2; press <= 16; press++)
         {
-            Tap(Host.ScreenPoint(game.Find("train").gameObject));
+            Play.Tap(Host.ScreenPoint(game.Find("train").gameObject));
             if (press >= 3 && press < 16)
             {
                 Assert.Equal(list[press - 3] == "tree" || (press > 3 && list[press - 4] == "tree"), tree.activeSelf);

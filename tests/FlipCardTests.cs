@@ -24,13 +24,7 @@ public class FlipCardTests
         return board.Find("FoodFlipCardFrame").Cast<Transform>().ToList();
     }
 
-    static void Tap(Transform card)
-    {
-        Host.Press(Host.ScreenPoint(card.gameObject));
-        Host.Frame();
-        Host.Release();
-        Host.Frame();
-    }
+    static void Tap(Transform card) { Play.Tap(Host.ScreenPoint(card.gameObject)); }
 
     static string Back(Transform card) { return card.Find("brand").GetComponent<SpriteRenderer>().sprite.name; }
 

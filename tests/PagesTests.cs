@@ -15,7 +15,6 @@ public class PagesTests
     const string Gate = "Canvas/ParentalGate(Clone)/number/";
     const string MoreList = Menu + "morebtn/more/Rect/Content/";
 
-    static bool Active(string path) { return GameObject.Find(path) != null; }
 
     static int Count(string line) { return Host.Log.Count(l => l == line); }
 
@@ -54,15 +53,15 @@ public class PagesTests
         EnterYear(Gate, BornAt(30));
         Host.Frame();
         Assert.Contains("IapAdapter.purchase fullversion Managed", Host.Log);
-        Assert.False(Active("Canvas/ParentalGate(Clone)"));
-        Assert.True(Active("Canvas/UI_shop(Clone)"));
-        Assert.True(Active(Menu + "lock"));
+        Assert.False(Play.Active("Canvas/ParentalGate(Clone)"));
+        Assert.True(Play.Active("Canvas/UI_shop(Clone)"));
+        Assert.True(Play.Active(Menu + "lock"));
 
         PluginManager.Instance.onPurchaseSuccess("fullversion");
         Host.Frame();
         Assert.Contains("AnalyAdapter.payProp fullversion", Host.Log);
-        Assert.False(Active("Canvas/UI_shop(Clone)"));
-        Assert.False(Active(Menu + "lock"));
+        Assert.False(Play.Active("Canvas/UI_shop(Clone)"));
+        Assert.False(Play.Active(Menu + "lock"));
 
         SceneManager.LoadScene("startscene");
         Host.Frame();
@@ -75,11 +74,11 @@ public class PagesTests
         Play.ToStartMenu(RuntimePlatform.LinuxPlayer, SystemLanguage.English, "pay_estimate");
         OpenShopAndBuy();
         Assert.Contains("hint 该计费暂不可用", Host.Log);
-        Assert.False(Active("Canvas/ParentalGate(Clone)"));
+        Assert.False(Play.Active("Canvas/ParentalGate(Clone)"));
 
         Host.Click(Play.Find(Shop + "btn_quit"));
-        Assert.False(Active("Canvas/UI_shop(Clone)"));
-        Assert.True(Active(Menu + "lock"));
+        Assert.False(Play.Active("Canvas/UI_shop(Clone)"));
+        Assert.True(Play.Active(Menu + "lock"));
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("AdAdapter.") || l.StartsWith("IapAdapter.") || l.StartsWith("AnalyAdapter."));
     }
 
@@ -114,8 +113,8 @@ public class PagesTests
 
         Host.Click(Play.Find(Shop + "btn_buy"));
         Host.Click(Play.Find(Gate + "btn_quit"));
-        Assert.False(Active("Canvas/ParentalGate(Clone)"));
-        Assert.True(Active("Canvas/UI_shop(Clone)"));
+        Assert.False(Play.Active("Canvas/ParentalGate(Clone)"));
+        Assert.True(Play.Active("Canvas/UI_shop(Clone)"));
         Assert.Equal(2, Count(purchase));
         Assert.False(IapManager.instance.isBuyfullversion());
     }
@@ -127,12 +126,12 @@ public class PagesTests
         Host.Click(Play.Find(Menu + "btn_evalute"));
         Host.Click(Play.Find("Canvas/Evalute/btn_yes"));
         Assert.Equal(1, Count("AnalyAdapter.rateus"));
-        Assert.False(Active("Canvas/Evalute"));
+        Assert.False(Play.Active("Canvas/Evalute"));
 
         Host.Click(Play.Find(Menu + "btn_evalute"));
         Host.Click(Play.Find("Canvas/Evalute/btn_quit"));
         Assert.Equal(1, Count("AnalyAdapter.rateus"));
-        Assert.False(Active("Canvas/Evalute"));
+        Assert.False(Play.Active("Canvas/Evalute"));
     }
 
     [Fact]
@@ -141,16 +140,16 @@ public class PagesTests
         Play.Start("rate", "tests/scenes", RuntimePlatform.Android);
         Host.Frame();
         Host.Click(Play.Find("Canvas/DrawSelect/ratelock"));
-        Assert.True(Active("Canvas/Evalute"));
+        Assert.True(Play.Active("Canvas/Evalute"));
 
         PluginManager.Instance.onRateusSucced();
-        Assert.False(Active("Canvas/DrawSelect/ratelock"));
+        Assert.False(Play.Active("Canvas/DrawSelect/ratelock"));
         Assert.Equal(1, PlayerPrefs.GetInt("Rated"));
 
         SceneManager.LoadScene("rate");
         Host.Frame();
         Host.Frame();
-        Assert.False(Active("Canvas/DrawSelect/ratelock"));
+        Assert.False(Play.Active("Canvas/DrawSelect/ratelock"));
     }
 
     [Fact]
@@ -160,16 +159,16 @@ public class PagesTests
         Host.Click(OpenSettings().Find("btn_about").gameObject);
         Host.Click(Play.Find("Canvas/AboutUs/btn_wechat"));
         Assert.Contains("IapAdapter.CopyToClip LorroFen-Game", Host.Log);
-        Assert.True(Active("Canvas/AboutUs/bg1"));
+        Assert.True(Play.Active("Canvas/AboutUs/bg1"));
         Host.Click(Play.Find("Canvas/AboutUs/bg1/btn_confirm"));
         Assert.Contains("IapAdapter.GoWechat", Host.Log);
         Host.Click(Play.Find("Canvas/AboutUs/bg1/btn_close"));
-        Assert.False(Active("Canvas/AboutUs/bg1"));
+        Assert.False(Play.Active("Canvas/AboutUs/bg1"));
 
         Host.Click(Play.Find("Canvas/AboutUs/btn_phone"));
         Assert.Contains("OpenURL tel://0000-00000000", Host.Log);
         Host.Click(Play.Find("Canvas/AboutUs/btn_quit"));
-        Assert.False(Active("Canvas/AboutUs"));
+        Assert.False(Play.Active("Canvas/AboutUs"));
     }
 
     [Fact]
@@ -177,8 +176,8 @@ public class PagesTests
     {
         Play.ToStartMenu(RuntimePlatform.Android, SystemLanguage.English, "kefu");
         Host.Click(OpenSettings().Find("btn_about").gameObject);
-        Assert.True(Active("Canvas/AboutUs/btn_phone"));
-        Assert.False(Active("Canvas/AboutUs/btn_wechat"));
+        Assert.True(Play.Active("Canvas/AboutUs/btn_phone"));
+        Assert.False(Play.Active("Canvas/AboutUs/btn_wechat"));
     }
 
     [Fact]
@@ -190,7 +189,7 @@ public class PagesTests
         Host.Click(Play.Find("Canvas/UI_Exchange/btn_confirm"));
         Assert.Contains("IapAdapter.UseRedemptionCode KOALA42", Host.Log);
         Host.Click(Play.Find("Canvas/UI_Exchange/btn_quit"));
-        Assert.False(Active("Canvas/UI_Exchange"));
+        Assert.False(Play.Active("Canvas/UI_Exchange"));
     }
 
     [Fact]
@@ -200,7 +199,7 @@ public class PagesTests
         UIManager.instance.ShowADPage(Play.Find("Canvas").transform);
         Host.Click(Play.Find("Canvas/ADTip/btn_quit"));
         Assert.Contains("sound button_sound", Host.Log);
-        Assert.False(Active("Canvas/ADTip"));
+        Assert.False(Play.Active("Canvas/ADTip"));
     }
 
     [Fact]
@@ -223,21 +222,21 @@ public class PagesTests
         Assert.All(frames.Skip(1).Zip(frames, (b, a) => b - a), n => Assert.InRange(n, 90, 92));
 
         Host.Click(more.gameObject);
-        Assert.True(Active(MoreList + "English"));
-        Assert.False(Active(MoreList + "Chinese"));
+        Assert.True(Play.Active(MoreList + "English"));
+        Assert.False(Play.Active(MoreList + "Chinese"));
         Host.Click(Play.Find(MoreList + "Allbtn/btn_5"));
         EnterYear("Canvas/UI_confirm/number/", BornAt(8));
         Assert.Contains("sound wrong", Host.Log);
         EnterYear("Canvas/UI_confirm/number/", BornAt(40));
         Assert.Contains("OpenURL https://itunes.apple.com/cn/app/idAPP_ID_5?mt=8", Host.Log);
-        Assert.False(Active("Canvas/UI_confirm"));
+        Assert.False(Play.Active("Canvas/UI_confirm"));
 
         Host.Click(Play.Find(MoreList + "Allbtn/btn_13"));
-        Assert.False(Active(Menu + "morebtn/more"));
-        Assert.False(Active("Canvas/UI_confirm"));
+        Assert.False(Play.Active(Menu + "morebtn/more"));
+        Assert.False(Play.Active("Canvas/UI_confirm"));
         Host.Click(more.gameObject);
         Host.Click(Play.Find(Menu + "morebtn/more/btn_quit"));
-        Assert.False(Active(Menu + "morebtn/more"));
+        Assert.False(Play.Active(Menu + "morebtn/more"));
     }
 
     [Fact]
@@ -245,8 +244,8 @@ public class PagesTests
     {
         Play.ToStartMenu(language: SystemLanguage.ChineseSimplified);
         Host.Click(Play.Find(Menu + "morebtn/btn_more"));
-        Assert.True(Active(MoreList + "Chinese"));
-        Assert.False(Active(MoreList + "English"));
+        Assert.True(Play.Active(MoreList + "Chinese"));
+        Assert.False(Play.Active(MoreList + "English"));
     }
 
     [Fact]

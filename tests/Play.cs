@@ -46,4 +46,15 @@ static class Play
     public static T Get<T>(string path) { return Find(path).GetComponent<T>(); }
 
     public static bool Logged(string line) { return Host.Log.Contains(line); }
+
+    public static bool Active(string path) { return GameObject.Find(path) != null; }
+
+    // A mouse press and release at a screen point.
+    public static void Tap(Vector2 at)
+    {
+        Host.Press(at);
+        Host.Frame();
+        Host.Release();
+        Host.Frame();
+    }
 }

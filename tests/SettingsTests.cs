@@ -17,7 +17,6 @@ public class SettingsTests
 
     static string TextAt(string path) { return Play.Get<Text>(path).text; }
 
-    static bool Active(string path) { return GameObject.Find(path) != null; }
 
     static void EnterYear(string year)
     {
@@ -42,8 +41,8 @@ public class SettingsTests
     {
         Play.ToStartMenu();
         Click("Canvas/startscene/btn_setting");
-        Assert.True(Active(Panel + "number"));
-        Assert.False(Active(Panel + "setting"));
+        Assert.True(Play.Active(Panel + "number"));
+        Assert.False(Play.Active(Panel + "setting"));
 
         Click(Panel + "number/btn_delete");
         Assert.Equal("", TextAt(Panel + "number/txt_date"));
@@ -56,9 +55,9 @@ public class SettingsTests
         Click(Panel + "number/btn_delete");
 
         PassAgeCheck();
-        Assert.False(Active(Panel + "number"));
-        Assert.True(Active(Panel + "setting/setting"));
-        Assert.False(Active(Panel + "setting/social") || Active(Panel + "setting/keepeye") || Active(Panel + "setting/score"));
+        Assert.False(Play.Active(Panel + "number"));
+        Assert.True(Play.Active(Panel + "setting/setting"));
+        Assert.False(Play.Active(Panel + "setting/social") || Play.Active(Panel + "setting/keepeye") || Play.Active(Panel + "setting/score"));
 
         Click(Panel + "setting/btn_quit");
         GameObject panel = GameSettingCon.instance.gameObject;
@@ -78,12 +77,12 @@ public class SettingsTests
             Host.Log.Clear();
             EnterYear(year);
             Click(Panel + "number/btn_check");
-            Assert.Equal(passes, Active(Panel + "setting"));
-            Assert.Equal(!passes, Active(Panel + "number"));
+            Assert.Equal(passes, Play.Active(Panel + "setting"));
+            Assert.Equal(!passes, Play.Active(Panel + "number"));
             Assert.Equal(!passes, Play.Logged("sound wrong"));
             Assert.Equal("", GameSettingCon.instance.transform.Find("number/txt_date").GetComponent<Text>().text);
             Click(Panel + (passes ? "setting/btn_quit" : "number/btn_quit"));
-            Assert.False(Active(Panel.TrimEnd('/')));
+            Assert.False(Play.Active(Panel.TrimEnd('/')));
         }
     }
 
@@ -95,7 +94,7 @@ public class SettingsTests
         foreach (string page in new[] { "social", "keepeye", "score", "setting" })
         {
             Click(Panel + "setting/btn_" + page);
-            foreach (string p in pages) Assert.Equal(p == page, Active(Panel + "setting/" + p));
+            foreach (string p in pages) Assert.Equal(p == page, Play.Active(Panel + "setting/" + p));
         }
 
         Click(Panel + "setting/setting/toggle_sound");
@@ -133,9 +132,9 @@ public class SettingsTests
         Transform menu = Play.Find("Canvas/startscene").transform;
         string sign = "English";
         Click(Panel + "setting/setting/btn_chooselanguage");
-        Assert.True(Active(Panel + "setting/setting/chooseLanguage"));
+        Assert.True(Play.Active(Panel + "setting/setting/chooseLanguage"));
         Click(Panel + "setting/setting/btn_chooselanguage");
-        Assert.False(Active(Panel + "setting/setting/chooseLanguage"));
+        Assert.False(Play.Active(Panel + "setting/setting/chooseLanguage"));
 
         // button, language, its label, China, whether the button changes the menu, voice folder
         foreach ((string button, string language, string label, bool china, bool menuToo, string voice) in new[]
@@ -159,7 +158,7 @@ public class SettingsTests
             string W(string key) { return texts.GetProperty(key).GetString(); }
 
             Assert.Equal(language, LanguageManager.instance.GetLanguageName());
-            Assert.False(Active(Panel + "setting/setting/chooseLanguage"));
+            Assert.False(Play.Active(Panel + "setting/setting/chooseLanguage"));
             Assert.Equal(label, TextAt(Panel + "setting/setting/btn_chooselanguage/txt_chooselanguage"));
             Assert.Equal(W("Rate Us"), TextAt(Panel + "setting/setting/btn_evaluation/txt_evaluation"));
             Assert.Equal(W("Privacy Policy"), TextAt(Panel + "setting/setting/btn_privacypolicy/txt_privacypolicy"));
@@ -210,11 +209,11 @@ public class SettingsTests
             Click(Panel + "setting/btn_" + (page == "setting" ? "setting" : "social"));
             Host.Log.Clear();
             Click(Panel + "setting/" + (page == "setting" ? "" : "social/") + button);
-            Assert.True(Active(Panel + "number"));
+            Assert.True(Play.Active(Panel + "number"));
             Assert.Equal(new[] { "sound button_sound" }, Host.Log);
 
             PassAgeCheck();
-            Assert.False(Active(Panel + "number"));
+            Assert.False(Play.Active(Panel + "number"));
             if (opened != null) Assert.Contains(opened, Host.Log);
             Assert.DoesNotContain(Host.Log, l => l.StartsWith("OpenURL") && l != opened || l.StartsWith("Exception") || l.StartsWith("Error"));
         }
@@ -229,11 +228,11 @@ public class SettingsTests
         EnterYear(DateTime.Now.Year.ToString());
         Click(Panel + "number/btn_check");
         Click(Panel + "number/btn_quit");
-        Assert.False(Active(Panel.TrimEnd('/')));
+        Assert.False(Play.Active(Panel.TrimEnd('/')));
 
         Click("Canvas/startscene/btn_setting");
         PassAgeCheck();
-        Assert.True(Active(Panel + "setting/setting"));
+        Assert.True(Play.Active(Panel + "setting/setting"));
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("OpenURL"));
     }
 
@@ -245,7 +244,7 @@ public class SettingsTests
         Transform canvas = Play.Find("Canvas").transform;
         Assert.Equal("AboutUs", canvas.GetChild(canvas.childCount - 1).name);
         Assert.NotNull(Play.Get<UI_AboutUs>("Canvas/AboutUs"));
-        Assert.False(Active("Canvas/AboutUs/btn_wechat"));
+        Assert.False(Play.Active("Canvas/AboutUs/btn_wechat"));
 
         Click(Panel + "setting/setting/btn_exchange");
         Assert.Equal("UI_Exchange", canvas.GetChild(canvas.childCount - 1).name);
@@ -258,8 +257,8 @@ public class SettingsTests
     public void AboutButtonShowsOnlyWithTheServiceSwitchOnAMobilePlatform(RuntimePlatform platform, string switchOn)
     {
         OpenSettings(platform, switchOn);
-        Assert.False(Active(Panel + "setting/setting/btn_about"));
-        Assert.True(Active(Panel + "setting/setting/btn_exchange"));
+        Assert.False(Play.Active(Panel + "setting/setting/btn_about"));
+        Assert.True(Play.Active(Panel + "setting/setting/btn_exchange"));
     }
 
     [Fact]
@@ -273,7 +272,7 @@ public class SettingsTests
         Click(Panel + "setting/btn_quit");
 
         Host.Wait(895);
-        Assert.False(Active("Canvas/RelaxPage"));
+        Assert.False(Play.Active("Canvas/RelaxPage"));
         Host.Wait(6);
         GameObject page = Play.Find("Canvas/RelaxPage");
         Assert.Equal(Play.Get<RectTransform>("Canvas").sizeDelta, page.GetComponent<RectTransform>().sizeDelta);
@@ -281,11 +280,11 @@ public class SettingsTests
         Assert.Matches("^1:5[0-9]$", TextAt("Canvas/RelaxPage/bg_time/txt_time"));
 
         Host.Wait(120);
-        Assert.False(Active("Canvas/RelaxPage"));
+        Assert.False(Play.Active("Canvas/RelaxPage"));
         Host.Wait(895);
-        Assert.False(Active("Canvas/RelaxPage"));
+        Assert.False(Play.Active("Canvas/RelaxPage"));
         Host.Wait(6);
-        Assert.True(Active("Canvas/RelaxPage"));
+        Assert.True(Play.Active("Canvas/RelaxPage"));
     }
 
     [Fact]
@@ -300,18 +299,18 @@ public class SettingsTests
         Assert.Matches("^10:1[0-9]$", TextAt("Canvas/RelaxPage/bg_time/txt_time"));
 
         Click("Canvas/RelaxPage/btn_setting");
-        Assert.True(Active(Panel + "number"));
+        Assert.True(Play.Active(Panel + "number"));
         PassAgeCheck();
-        Assert.True(Active(Panel + "setting/keepeye"));
-        Assert.False(Active(Panel + "setting/setting"));
+        Assert.True(Play.Active(Panel + "setting/keepeye"));
+        Assert.False(Play.Active(Panel + "setting/setting"));
 
         Click(Panel + "setting/keepeye/Model");
         Host.Wait(0.5f);
-        Assert.False(Active("Canvas/RelaxPage"));
-        Assert.False(Active(Panel + "setting/keepeye/choosetime"));
+        Assert.False(Play.Active("Canvas/RelaxPage"));
+        Assert.False(Play.Active(Panel + "setting/keepeye/choosetime"));
         Assert.False(GameManager.instance.GetisOpneKeepEyeMode());
         Host.Wait(1000);
-        Assert.False(Active("Canvas/RelaxPage"));
+        Assert.False(Play.Active("Canvas/RelaxPage"));
 
         Click(Panel + "setting/keepeye/Model");
         Host.Wait(0.5f);

@@ -267,8 +267,8 @@ namespace UnityEngine
         // Sends OnTriggerEnter2D/Stay2D/Exit2D where a trigger starts, keeps or stops touching another collider.
         internal static void Step()
         {
-            if (touching.Count == 0 && !Runtime.HierarchyOrder().Any(t => t.gameObject.components.Any(c => c is Collider2D col && col.isTrigger))) return;
             List<Collider2D> all = Colliders(AllLayers, float.NegativeInfinity, float.PositiveInfinity).ToList();
+            if (touching.Count == 0 && !all.Any(c => c.isTrigger)) return;
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
             {

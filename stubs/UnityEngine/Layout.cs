@@ -24,8 +24,9 @@ namespace UnityEngine
 
         internal static GameObject Prefab(string text, string name)
         {
-            GameObject root = new GameObject(name, text.Split('\n').Any(l => Tokens(l).FirstOrDefault() == "." && Tokens(l).Contains("RectTransform")), false);
-            Build(Parse(text), null, root);
+            List<Line> lines = Parse(text);
+            GameObject root = new GameObject(name, lines.Any(l => l.path == "." && l.components.Contains("RectTransform")), false);
+            Build(lines, null, root);
             return root;
         }
 
