@@ -138,6 +138,24 @@ public class FlipCardTests
     }
 
     [Fact]
+    public void BackRightAfterTheLastMatchLeavesTheStartMenuPlaying()
+    {
+        List<Transform> cards = Cards(ToFlipCard());
+        foreach (IGrouping<string, Transform> pair in cards.GroupBy(c => c.name).ToList())
+        {
+            Tap(pair.First());
+            Tap(pair.Last());
+            Host.Wait(0.6f);
+        }
+        Host.Click(Play.Find("Game/Canvas/btn_back"));
+        Host.Wait(2f);
+        Assert.Contains(Host.Log, line => line.Contains("NullReferenceException"));
+        Host.Click(Play.Find("Canvas/startscene/btn_cardgame"));
+        Host.Wait(0.1f);
+        Assert.Equal("cardgamescene", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
     public void TheCardNumberButtonCyclesTheBoardsAndBackReturnsToTheStartMenu()
     {
         ToFlipCard();

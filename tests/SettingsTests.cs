@@ -288,6 +288,21 @@ public class SettingsTests
     }
 
     [Fact]
+    public void BreakPageShowsOnceAndGoesInASceneWhoseCanvasIsNotARoot()
+    {
+        OpenSettings();
+        Click(Panel + "setting/btn_keepeye");
+        Click(Panel + "setting/keepeye/choosetime/GameTime/15minutes");
+        Click(Panel + "setting/btn_quit");
+        Click("Canvas/startscene/btn_flipcard");
+        Host.Wait(901);
+        Assert.Single(Play.Find("Game/Canvas").GetComponentsInChildren<UI_relaxpage>());
+        Assert.Matches("^1:5[0-9]$", TextAt("Game/Canvas/RelaxPage/bg_time/txt_time"));
+        Host.Wait(120);
+        Assert.False(Play.Active("Game/Canvas/RelaxPage"));
+    }
+
+    [Fact]
     public void BreakPageOpensTheKeepEyePageAndTurningTheModeOffRemovesIt()
     {
         OpenSettings();

@@ -288,22 +288,18 @@ namespace UnityEngine
             return order;
         }
 
+        // As Unity: a name finds any active object of that name; "A/B" an active B whose parent is A,
+        // at any depth; a leading '/' asks for a root.
         internal static GameObject Find(string path)
         {
-            string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
-            foreach (GameObject root in roots.ToList())
-            {
-                if (!root.activeInHierarchy) continue;
-                if (parts.Length == 2 && root.name == parts[0])
-                {
-                    Transform t = root.transform.Find(parts[1]);
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-            }
-            if (parts.Length == 2) return null;
+            string[] parts = path.TrimStart('/').Split('/');
             foreach (Transform t in HierarchyOrder())
             {
-                if (t.name == path && t.gameObject.activeInHierarchy) return t.gameObject;
+                if (!t.gameObject.activeInHierarchy) continue;
+                Transform p = t;
+                int i = parts.Length - 1;
+                while (i > 0 && p != null && p.name == parts[i]) { p = p.parent; i--; }
+                if (i == 0 && p != null && p.name == parts[0] && (!path.StartsWith("/") || p.parent == null)) return t.gameObject;
             }
             return null;
         }
@@ -444,8 +440,8 @@ namespace UnityEngine
                 catch (Exception e)
                 {
                     Debug.LogException(e);
-                    more = false;
-                    co.stack.Clear();
+                    co.done = true;
+                    return;
                 }
                 if (co.done) return;
                 if (!more)
