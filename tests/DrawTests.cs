@@ -102,6 +102,9 @@ public class DrawTests
         Play.Tap(centre + new Vector2(-100, -40));
         Assert.Contains("sound spray_paint_sound", Host.Log);
         Assert.Equal(red, At(centre + new Vector2(-100, -40)));
+        Host.Click(Play.Find("Canvas/colors/blue"));
+        Host.Drag(Play.Find("train/body"), centre - new Vector2(80, 0));
+        Assert.Equal((Color32)painter.penColor, (Color32)At(centre - new Vector2(77, 0)));
 
         RectTransform ring = (RectTransform)Play.Find("Canvas/btn_complete").transform;
         Assert.Equal(-420, ring.anchoredPosition.y);

@@ -1,7 +1,8 @@
 // A small working replacement of the RenderTexturePainter plug-in: it paints for real into a
 // Texture2D of canvasWidth x canvasHeight pixels laid over its own object (100 pixels a world unit).
 // A stroke stamps round pens of penTex's width times brushScale, spaced by drawLerpDamp times the pen
-// size; isErase clears instead; paint lands only where maskTexture is not transparent.
+// size from the last stamp, whatever the pointer's speed; isErase clears instead; paint lands only
+// where maskTexture is not transparent.
 using UnityEngine;
 
 public class RenderTexturePainter : MonoBehaviour
@@ -34,15 +35,13 @@ public class RenderTexturePainter : MonoBehaviour
         if (!drawing)
         {
             drawing = true;
-            Stamp(p);
+            Stamp(last = p);
+            return;
         }
-        else
-        {
-            float step = Mathf.Max(1, PenSize * drawLerpDamp);
-            float distance = Vector2.Distance(last, p);
-            for (float d = step; d <= distance; d += step) Stamp(Vector2.Lerp(last, p, d / distance));
-        }
-        last = p;
+        float step = Mathf.Max(1, PenSize * drawLerpDamp);
+        Vector2 from = last;
+        float distance = Vector2.Distance(from, p);
+        for (float d = step; d <= distance; d += step) Stamp(last = Vector2.Lerp(from, p, d / distance));
     }
 
     public void ClickDraw(Vector3 screenPos, Camera camera, Texture pen, float scale)

@@ -193,10 +193,30 @@ namespace UnityEngine
                     case SpriteRenderer sr: if (sr.sprite != null) sb.Append(" [").Append(sr.sprite.name).Append(']'); sb.Append(Alpha(sr.color)); break;
                     case Toggle toggle: sb.Append(toggle.isOn ? " (on)" : " (off)"); break;
                     case Animator anim: if (anim.state != "") sb.Append(" (").Append(anim.state).Append(')'); break;
+                    case RenderTexturePainter painter: sb.Append(Painted(painter.canvasTexture)); break;
                 }
             }
             sb.Append('\n');
             foreach (Transform c in t.children.ToList()) Describe(c, depth + 1, sb);
+        }
+
+        // The painted pixels of a painter's canvas, counted by colour, most first.
+        static string Painted(Texture2D canvas)
+        {
+            if (canvas == null) return "";
+            Dictionary<string, int> counts = new Dictionary<string, int>();
+            for (int y = 0; y < canvas.height; y++)
+            {
+                for (int x = 0; x < canvas.width; x++)
+                {
+                    Color32 c = canvas.GetPixel(x, y);
+                    if (c.a == 0) continue;
+                    string hex = "#" + c.r.ToString("X2") + c.g.ToString("X2") + c.b.ToString("X2");
+                    counts[hex] = counts.TryGetValue(hex, out int n) ? n + 1 : 1;
+                }
+            }
+            if (counts.Count == 0) return "";
+            return " (painted " + string.Join(", ", counts.OrderByDescending(p => p.Value).Select(p => p.Value + " px " + p.Key)) + ")";
         }
 
         static string Alpha(Color c) { return c.a < 0.999f ? " (alpha " + c.a.ToString("0.##") + ")" : ""; }
