@@ -130,26 +130,25 @@ public class SettingsTests
         JsonElement words = JsonDocument.Parse(File.ReadAllText(Path.Combine(Play.Root, "src/Assets/Resources/Language/UI_Language.json")))
             .RootElement.GetProperty("Language")[0];
         Transform menu = Play.Find("Canvas/startscene").transform;
-        string sign = "English";
         Click(Panel + "setting/setting/btn_chooselanguage");
         Assert.True(Play.Active(Panel + "setting/setting/chooseLanguage"));
         Click(Panel + "setting/setting/btn_chooselanguage");
         Assert.False(Play.Active(Panel + "setting/setting/chooseLanguage"));
 
-        // button, language, its label, China, whether the button changes the menu, voice folder
-        foreach ((string button, string language, string label, bool china, bool menuToo, string voice) in new[]
+        // button, language, its label, China, its font, voice folder
+        foreach ((string button, string language, string label, bool china, string font, string voice) in new[]
         {
-            ("Portuguese", "Portuguese", "Português", false, true, "English"),
-            ("French", "French", "Français", false, false, "English"),
-            ("Deutsch", "German", "Deutsch", false, true, "English"),
-            ("Spanish", "Spanish", "Español", false, true, "English"),
-            ("Russian", "Russian", "Русский", false, true, "English"),
-            ("Italian", "Italian", "Italiano", false, true, "English"),
-            ("Japanese", "Japanese", "日本語", false, true, "English"),
-            ("SimplifiedChiese", "ChineseSimplified", "简体中文", true, true, "Chinese"),
-            ("TraditionalChinese", "ChineseTraditional", "繁体中文", true, true, "Chinese"),
-            ("Korean", "Korean", "한국어", false, true, "English"),
-            ("English", "English", "English", false, true, "English"),
+            ("Portuguese", "Portuguese", "Português", false, "English", "English"),
+            ("French", "French", "Français", false, "English", "English"),
+            ("Deutsch", "German", "Deutsch", false, "English", "English"),
+            ("Spanish", "Spanish", "Español", false, "English", "English"),
+            ("Russian", "Russian", "Русский", false, "Russian", "English"),
+            ("Italian", "Italian", "Italiano", false, "English", "English"),
+            ("Japanese", "Japanese", "日本語", false, "Japanese", "English"),
+            ("SimplifiedChiese", "ChineseSimplified", "简体中文", true, "ChineseSimplified", "Chinese"),
+            ("TraditionalChinese", "ChineseTraditional", "繁体中文", true, "ChineseTraditional", "Chinese"),
+            ("Korean", "Korean", "한국어", false, "Korean", "English"),
+            ("English", "English", "English", false, "English", "English"),
         })
         {
             Click(Panel + "setting/setting/btn_chooselanguage");
@@ -169,10 +168,9 @@ public class SettingsTests
             Assert.Equal(china, panel.Find("setting/social/china").gameObject.activeSelf);
             Assert.Equal(!china, panel.Find("setting/social/other").gameObject.activeSelf);
 
-            if (menuToo) sign = language;
-            Assert.Equal(sign, menu.Find("sign").GetComponent<Image>().sprite.name);
-            Assert.Equal(words.GetProperty(sign == "ChineseTraditional" ? "ChineseSimplified" : sign)[0].GetProperty("Rate Us").GetString(),
-                menu.Find("btn_evalute/txt_evalute").GetComponent<Text>().text);
+            Assert.Equal(font, panel.Find("setting/keepeye/txt_model").GetComponent<Text>().font.name);
+            Assert.Equal(language, menu.Find("sign").GetComponent<Image>().sprite.name);
+            Assert.Equal(W("Rate Us"), menu.Find("btn_evalute/txt_evalute").GetComponent<Text>().text);
 
             AudioManager.instance.PlayVoice("bullet");
             Assert.Same(Resources.Load<AudioClip>("Audio/" + voice + "/bullet"), Play.Get<AudioSource>("GameManager/Voice").clip);

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's assets and the components that show or play them: Resources
-// (reads <dataPath>/Resources: .prefab layout text, .json/.txt, .png, .wav), Texture2D (pixels,
+// (reads <dataPath>/Resources: .prefab layout text, .json/.txt, .png, .wav, .ttf), Texture2D (pixels,
 // PNG read and written), Sprite, AudioClip and AudioSource (logs what it plays), Animator (records
 // the state), SpriteRenderer, ParticleSystem, WWW (file:// only), Canvas and CanvasGroup.
 // Nothing is drawn and no sound is heard.
@@ -205,7 +205,7 @@ namespace UnityEngine
     public static class Resources
     {
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
-        static readonly string[] extensions = { ".prefab", ".png", ".json", ".txt", ".wav" };
+        static readonly string[] extensions = { ".prefab", ".png", ".json", ".txt", ".wav", ".ttf" };
 
         static string Root { get { return Path.Combine(Application.dataPath, "Resources"); } }
 
@@ -249,6 +249,7 @@ namespace UnityEngine
                     case ".prefab": return Layout.Prefab(File.ReadAllText(file), name);
                     case ".png": return Texture2D.FromPng(File.ReadAllBytes(file), name);
                     case ".wav": return AudioClip.FromWav(File.ReadAllBytes(file), name);
+                    case ".ttf": return new Font { name = name };
                     default: return new TextAsset { name = name, text = File.ReadAllText(file) };
                 }
             });

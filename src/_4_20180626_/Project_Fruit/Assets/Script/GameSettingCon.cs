@@ -238,6 +238,10 @@ public class GameSettingCon : MonoBehaviour {
             SetChooseButton();
             isChina = false;
             RefreshText();
+            if (SceneManager.GetActiveScene().name == "startscene")
+            {
+                transform.parent.transform.Find("startscene").GetComponent<UI_startscene>().ChangeSign();
+            }
         });
         transform.Find("setting/setting/chooseLanguage/Content/btn_Deutsch").GetComponent<Button>().onClick.AddListener(()=> 
         {
