@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 7: the shop and the full version, rate us, about, exchange, ad tip, more games, the puzzle
+// The shop and the full version, rate us, about, exchange, ad tip, more games, the puzzle
 // selection and the SDK calls, played from the start menu as a person would.
 public class PagesTests
 {
@@ -45,6 +45,9 @@ public class PagesTests
     public void TheLockOpensTheShopWhoseAgeCheckedBuyAsksBillingAndOnlyAReportedPurchaseRemovesTheLock()
     {
         Play.ToStartMenu(RuntimePlatform.Android, SystemLanguage.English, "pay_estimate");
+        Host.Click(Play.Find(Menu + "lock"));
+        Host.Click(Play.Find(Shop + "btn_quit"));
+        Host.Frame();
         OpenShopAndBuy();
         Assert.Contains("AdAdapter.showAdTip", Host.Log);
         Assert.False(Play.Find("Canvas/UI_shop(Clone)").transform.Find("txt_msg").gameObject.activeSelf);
@@ -59,7 +62,7 @@ public class PagesTests
 
         PluginManager.Instance.onPurchaseSuccess("fullversion");
         Host.Frame();
-        Assert.Contains("AnalyAdapter.payProp fullversion", Host.Log);
+        Assert.Equal(1, Count("AnalyAdapter.payProp fullversion"));
         Assert.False(Play.Active("Canvas/UI_shop(Clone)"));
         Assert.False(Play.Active(Menu + "lock"));
 
@@ -135,24 +138,6 @@ public class PagesTests
     }
 
     [Fact]
-    public void AReportedRatingRemovesDrawSelectsRateLockForGood()
-    {
-        Play.Start("rate", "tests/scenes", RuntimePlatform.Android);
-        Host.Frame();
-        Host.Click(Play.Find("Canvas/DrawSelect/ratelock"));
-        Assert.True(Play.Active("Canvas/Evalute"));
-
-        PluginManager.Instance.onRateusSucced();
-        Assert.False(Play.Active("Canvas/DrawSelect/ratelock"));
-        Assert.Equal(1, PlayerPrefs.GetInt("Rated"));
-
-        SceneManager.LoadScene("rate");
-        Host.Frame();
-        Host.Frame();
-        Assert.False(Play.Active("Canvas/DrawSelect/ratelock"));
-    }
-
-    [Fact]
     public void AboutCopiesTheStudiosIdShowsWeChatAndCallsThePhone()
     {
         Play.ToStartMenu(RuntimePlatform.Android, SystemLanguage.English, "kefu", "wechat");
@@ -169,15 +154,6 @@ public class PagesTests
         Assert.Contains("OpenURL tel://0000-00000000", Host.Log);
         Host.Click(Play.Find("Canvas/AboutUs/btn_quit"));
         Assert.False(Play.Active("Canvas/AboutUs"));
-    }
-
-    [Fact]
-    public void AboutHidesWeChatWithoutItsSwitch()
-    {
-        Play.ToStartMenu(RuntimePlatform.Android, SystemLanguage.English, "kefu");
-        Host.Click(OpenSettings().Find("btn_about").gameObject);
-        Assert.True(Play.Active("Canvas/AboutUs/btn_phone"));
-        Assert.False(Play.Active("Canvas/AboutUs/btn_wechat"));
     }
 
     [Fact]

@@ -92,7 +92,7 @@ namespace UnityEngine
         }
     }
 
-    // Kept in <persistentDataPath>/PlayerPrefs.txt, one "key<TAB>kind<TAB>value" a line.
+    // Kept in <persistentDataPath>/PlayerPrefs.txt, one "key<TAB>value" a line (ints as text).
     public static class PlayerPrefs
     {
         static Dictionary<string, string> values;

@@ -47,7 +47,8 @@ namespace UnityEngine
             SceneManager.LoadPending();
         }
 
-        // Drops every object and pending call, as a new start of the player.
+        // Destroys every object (OnDisable, OnDestroy, as the player does when it stops) and drops every
+        // pending call, as a new start of the player.
         public static void Reset()
         {
             Runtime.Clear();

@@ -1,5 +1,5 @@
 // Stand-in for Unity's serialized prefabs and scenes: builds objects from the layout text that
-// ../shared/DESIGN.md describes. One object a line: `path Component… name=value…`, `#` comments.
+// README.md describes ("The layout text"). One object a line: `path Component… name=value…`, `#` comments.
 using System;
 using System.Collections;
 using System.Collections.Generic;

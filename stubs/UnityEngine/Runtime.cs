@@ -46,6 +46,7 @@ namespace UnityEngine
 
         internal static void Clear()
         {
+            foreach (GameObject root in roots.ToList()) DestroyNow(root);
             foreach (GameObject go in everything)
             {
                 go.destroyed = true;

@@ -52,4 +52,9 @@ public class UI_shop : MonoBehaviour
         gameObject.SetActive(false);
         Destroy(gameObject);
     }
+
+    void OnDestroy()
+    {
+        PluginManager.Instance.OnPurchaseSuccessEvent -= OnPurchaseSucceed;
+    }
 }
