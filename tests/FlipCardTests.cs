@@ -26,6 +26,16 @@ public class FlipCardTests
 
     static void Tap(Transform card) { Play.Tap(Host.ScreenPoint(card.gameObject)); }
 
+    static void MatchEveryPair(float wait)
+    {
+        foreach (IGrouping<string, Transform> pair in Cards(ToFlipCard()).GroupBy(c => c.name).ToList())
+        {
+            Tap(pair.First());
+            Tap(pair.Last());
+            Host.Wait(wait);
+        }
+    }
+
     static string Back(Transform card) { return card.Find("brand").GetComponent<SpriteRenderer>().sprite.name; }
 
     [Fact]
@@ -109,13 +119,7 @@ public class FlipCardTests
     [Fact]
     public void WithEveryPairMatchedTheTrainLeavesTheLevelUpShowsAndTheNextSortLoads()
     {
-        List<Transform> cards = Cards(ToFlipCard());
-        foreach (IGrouping<string, Transform> pair in cards.GroupBy(c => c.name).ToList())
-        {
-            Tap(pair.First());
-            Tap(pair.Last());
-            Host.Wait(1.5f);
-        }
+        MatchEveryPair(1.5f);
         Host.Log.Clear();
         Host.Wait(1f);
 
@@ -140,13 +144,7 @@ public class FlipCardTests
     [Fact]
     public void BackRightAfterTheLastMatchLeavesTheStartMenuPlaying()
     {
-        List<Transform> cards = Cards(ToFlipCard());
-        foreach (IGrouping<string, Transform> pair in cards.GroupBy(c => c.name).ToList())
-        {
-            Tap(pair.First());
-            Tap(pair.Last());
-            Host.Wait(0.6f);
-        }
+        MatchEveryPair(0.6f);
         Host.Click(Play.Find("Game/Canvas/btn_back"));
         Host.Wait(2f);
         Assert.Contains(Host.Log, line => line.Contains("NullReferenceException"));
