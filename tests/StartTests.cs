@@ -26,6 +26,21 @@ public class StartTests
     }
 
     [Fact]
+    public void TipsShowTheFirstThreeTimesTheStartMenuOpens()
+    {
+        Play.ToStartMenu();
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.True(TipsManager.instance.GetisShowTips());
+            Host.Click(Play.Find("Canvas/startscene/btn_cardgame"));
+            Host.Wait(0.1f);
+            Host.Click(Play.Find("Canvas/cardgame/Allcard/btn_quit"));
+            Host.Wait(0.1f);
+        }
+        Assert.False(TipsManager.instance.GetisShowTips());
+    }
+
+    [Fact]
     public void RateUsButtonShowsOnlyWithTheMarketSwitchOnAMobilePlatform()
     {
         Play.ToStartMenu(RuntimePlatform.Android, SystemLanguage.English, "showMarket");

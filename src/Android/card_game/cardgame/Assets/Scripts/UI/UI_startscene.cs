@@ -11,7 +11,10 @@ public class UI_startscene : MonoBehaviour
 
     private void Awake()
     {
-        PlayerPrefs.SetInt("GameTime", 0);
+        if (!PlayerPrefs.HasKey("GameTime"))
+        {
+            PlayerPrefs.SetInt("GameTime", 0);
+        }
         int gameTime = PlayerPrefs.GetInt("GameTime");
         if( gameTime < 3)
         {
