@@ -124,6 +124,23 @@ public class SettingsTests
     }
 
     [Fact]
+    public void AShortSoundAfterALoopingTrainSoundIsHeardOnce()
+    {
+        Play.ToStartMenu();
+        AudioSource sound = Play.Get<AudioSource>("GameManager/Sound");
+        AudioManager.instance.PlayTrainSound("siren_sound");
+        AudioManager.instance.PlayWrongButton();
+        Host.Wait(1);
+        Assert.False(sound.isPlaying);
+
+        AudioManager.instance.PlayTrainSound("siren_sound");
+        AudioManager.instance.StopMusic();
+        AudioManager.instance.PlaywordSound("card");
+        Host.Wait(1);
+        Assert.False(sound.isPlaying);
+    }
+
+    [Fact]
     public void EachLanguageButtonSetsTheLanguageOfThePanelTheMenuAndTheVoice()
     {
         OpenSettings();

@@ -166,6 +166,7 @@ namespace brameTia
         {
             if (Sound.enabled)
             {
+                Sound.loop = false;
                 Sound.clip = Resources.Load<AudioClip>("Audio/Sound/wrong");
                 Sound.Play();
             }
@@ -175,7 +176,7 @@ namespace brameTia
         {
             if (Sound.enabled)
             {
-                
+                Sound.loop = false;
                 Sound.clip = Resources.Load<AudioClip>(OtherPath + filename);
                 Sound.Play();
             }
@@ -206,6 +207,7 @@ namespace brameTia
 				}
 				else
 				{
+					Sound.loop = false;
 					Sound.clip = Resources.Load<AudioClip>(soundPath + soundname);
 					Sound.Play();
 				}
