@@ -92,6 +92,28 @@ public class ComponentTests
     }
 
     [Fact]
+    public void PiecesFollowLinesDrawnRightToLeftAndASingleDirectionOneNeverGoesBackOnAnyLine()
+    {
+        Play.Start("components");
+        SpriteDragLine piece = Play.Get<SpriteDragLine>("Line/piece");
+        piece.releaseAutoBack = false;
+        Transform end = Play.Find("Line/end").transform;
+        end.position = new Vector3(-4, 0, 0);
+        Hold("Line/piece", -3, 1);
+        Near(-3, 0, piece.transform.position);
+        piece.singleDirection = true;
+        Hold("Line/piece", -2.5f, 0);
+        Near(-3, 0, piece.transform.position);
+        Release();
+
+        end.position = new Vector3(-4, -1, 0);
+        Hold("Line/piece", -3.5f, 0);
+        Near(-3.5f, -0.75f, piece.transform.position);
+        Hold("Line/piece", -2.5f, 0);
+        Near(-3.5f, -0.75f, piece.transform.position);
+    }
+
+    [Fact]
     public void HoverHoverOutAndDropReachWhatLiesUnderTheTriggerPoint()
     {
         Play.Start("components");

@@ -378,31 +378,48 @@ public class SpriteDragLine : MonoBehaviour
         {
 
             float newXpos = pos.x;
-            if (newXpos > endT.position.x)
+            if (newXpos > Mathf.Max(startT.position.x, endT.position.x))
             {
-                newXpos = endT.position.x;
+                newXpos = Mathf.Max(startT.position.x, endT.position.x);
             }
-            else if (newXpos < startT.position.x)
+            else if (newXpos < Mathf.Min(startT.position.x, endT.position.x))
             {
-                newXpos = startT.position.x;
+                newXpos = Mathf.Min(startT.position.x, endT.position.x);
             }
-            return new Vector3(newXpos, startT.position.y, 0);
+            Vector3 vector = new Vector3(newXpos, startT.position.y, 0);
+            if (singleDirection)
+            {
+                if (Vector3.Distance(vector, endT.position) >= Vector3.Distance(lastVector, endT.position))
+                {
+                    vector = lastVector;
+                }
+                lastVector = vector;
+            }
+            return vector;
         }
 
         float k = (endT.transform.position.y - startT.transform.position.y) / (endT.transform.position.x - startT.transform.position.x);
         float b = endT.transform.position.y - k * endT.transform.position.x;
 
         float xpos = pos.x;
-        if (xpos > endT.position.x)
+        if (xpos > Mathf.Max(startT.position.x, endT.position.x))
         {
-            xpos = endT.position.x;
+            xpos = Mathf.Max(startT.position.x, endT.position.x);
         }
-        else if (xpos < startT.position.x)
+        else if (xpos < Mathf.Min(startT.position.x, endT.position.x))
         {
-            xpos = startT.position.x;
+            xpos = Mathf.Min(startT.position.x, endT.position.x);
         }
 
         Vector3 ves = new Vector3(xpos, k * xpos + b, pos.z);
+        if (singleDirection)
+        {
+            if (Vector3.Distance(ves, endT.position) >= Vector3.Distance(lastVector, endT.position))
+            {
+                ves = lastVector;
+            }
+            lastVector = ves;
+        }
 
         return ves;
     }
@@ -668,8 +685,7 @@ public class SpriteDragLine : MonoBehaviour
             case DragBackEffect.FadeOutDestroy:
                 enabled = false;
                 m_canDrag = false;
-                CanvasGroup cg = dragTarget.gameObject.AddComponent<CanvasGroup>();
-                cg.DOFade(0, backDuring).SetEase(tweenEase).OnComplete(() =>
+                dragTarget.GetComponentInChildren<SpriteRenderer>().DOFade(0, backDuring).SetEase(tweenEase).OnComplete(() =>
                 {
                     GameObject.Destroy(dragTarget.gameObject);
                     if (OnTweenBackAction != null)
