@@ -30,7 +30,7 @@ public class UI_EvaluteCon : MonoBehaviour {
     {
         AnalyAdapter.getInstance().rateus();
         parentalGate.onParentAgree -= OnParentAgree;
-        parentalGate.onParentAgree -= OnParentNotAgree;
+        parentalGate.onParentNotAgree -= OnParentNotAgree;
         Destroy(parentalGate.gameObject);
         Destroy(this.gameObject);
 
@@ -39,7 +39,7 @@ public class UI_EvaluteCon : MonoBehaviour {
     private void OnParentNotAgree()
     {
         parentalGate.onParentAgree -= OnParentAgree;
-        parentalGate.onParentAgree -= OnParentNotAgree;
+        parentalGate.onParentNotAgree -= OnParentNotAgree;
         Destroy(parentalGate.gameObject);
     }
 }
