@@ -33,7 +33,8 @@ class Program
             if (words[0] == "quit") return;
             if (words[0] == "wait")
             {
-                Host.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+                if (words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) Host.Wait(seconds);
+                else Console.WriteLine("wait S");
                 continue;
             }
             if (words[0] == "screen")
