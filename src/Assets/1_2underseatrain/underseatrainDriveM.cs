@@ -139,6 +139,7 @@ public class underseatrainDriveM : MonoBehaviour
                         {
                             trans.GetComponent<RectTransform>().anchoredPosition = new Vector2(325, -210);
                         }
+                        trans = null;
                     }
                 }
                 if(currentTarget == "complete")

@@ -148,6 +148,7 @@ public class cableDriveM : MonoBehaviour
                         trans.GetComponent<RectTransform>().anchoredPosition = new Vector2(130f, -210f);
                     else if (trans.name == "koala_girl")
                         trans.GetComponent<RectTransform>().anchoredPosition = new Vector2(325f, -210f);
+                    trans = null;
                 }
             }
 

@@ -150,6 +150,7 @@ public class highspeedrailDriveM : MonoBehaviour
                         {
                             trans.GetComponent<RectTransform>().anchoredPosition = new Vector2(325f, -210f);
                         }
+                        trans = null;
 
                     }
                 }

@@ -143,6 +143,7 @@ public class bulletDriveM : MonoBehaviour
 						{
 							trans.GetComponent<RectTransform>().anchoredPosition = new Vector2(325f, -210f);
 						}
+						trans = null;
 					}
 				}
 				if(currentTarget == "complete")

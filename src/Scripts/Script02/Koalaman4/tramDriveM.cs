@@ -158,6 +158,7 @@ public class tramDriveM : MonoBehaviour {
                         {
                             trans.GetComponent<RectTransform>().anchoredPosition = new Vector2(325, -210);
                         }
+                        trans = null;
                     }
                 }
 

@@ -161,6 +161,7 @@ public class twotrainDriveM : MonoBehaviour {
                         {
                             trans.GetComponent<RectTransform>().anchoredPosition = new Vector2(325, -210);
                         }
+                        trans = null;
                     }
                 }
 

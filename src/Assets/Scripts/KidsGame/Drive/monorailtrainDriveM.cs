@@ -145,6 +145,7 @@ public class monorailtrainDriveM : MonoBehaviour
 						{
 							trans.GetComponent<RectTransform>().anchoredPosition = new Vector2(325, -210);
 						}
+						trans = null;
 					}
 				}
 				if (currentTarget == "complete")

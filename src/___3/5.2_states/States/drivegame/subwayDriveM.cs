@@ -115,6 +115,7 @@ public class subwayDriveM : MonoBehaviour {
 						} else if (trans.name == "koala_girl") {
 							trans.GetComponent<RectTransform>().anchoredPosition = new Vector2(325f, -210f);
 						}
+						trans = null;
 					}
 				}
 				if (currentTarget == "complete") {

@@ -146,6 +146,7 @@ public class maglevtrainDriveM : MonoBehaviour
                         {
                             trans.GetComponent<RectTransform>().anchoredPosition = new Vector2(325, -210);
                         }
+                        trans = null;
                     }
                 }
                 if (currentTarget == "complete")
