@@ -494,7 +494,7 @@ public class GameSettingCon : MonoBehaviour {
             brameTia.AudioManager.instance.PlayButtonSound();
             int dateInt;
             int.TryParse(date.ToString(), out dateInt);
-            int currentYear = int.Parse(System.DateTime.Now.Year.ToString());
+            int currentYear = System.DateTime.Now.Year;
             if (currentYear - dateInt >=16&& currentYear - dateInt <= 100)
             {
                 transform.Find("number").gameObject.SetActive(false);

@@ -21,7 +21,7 @@ public class RoadGenerateM : MonoBehaviour
 	{
 		int pos = Random.Range(0, 3);
 		gameObject = Resources.Load(roadprefabPath +"road"+ pos) as GameObject;
-		gameObject = Instantiate(gameObject) as GameObject;
+		gameObject = Instantiate(gameObject);
 		gameObject.transform.SetParent(this.transform);
 		gameObject.transform.localScale = new Vector3(1, 1, 1);
 		CurrentRoadNum = this.transform.childCount-1;
@@ -34,7 +34,7 @@ public class RoadGenerateM : MonoBehaviour
 				bgAnimation.Add("tree");
 				int nextPos = Random.Range(1, 3);
 				gameObject = Resources.Load(roadprefabPath +"road"+ nextPos) as GameObject;
-				gameObject = Instantiate(gameObject) as GameObject;
+				gameObject = Instantiate(gameObject);
 				gameObject.transform.SetParent(this.transform);
 				gameObject.transform.localScale = new Vector3(1, 1, 1);
 				CurrentRoadNum = this.transform.childCount-1;
@@ -49,7 +49,7 @@ public class RoadGenerateM : MonoBehaviour
 						bgAnimation.Add("cave");
 						bgAnimation.Add("cave");
 						gameObject = Resources.Load(roadprefabPath +"road2") as GameObject;
-						gameObject = Instantiate(gameObject) as GameObject;
+						gameObject = Instantiate(gameObject);
 						gameObject.transform.SetParent(this.transform);
 						gameObject.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount-1;
@@ -63,7 +63,7 @@ public class RoadGenerateM : MonoBehaviour
 						bgAnimation.Add("river");
 						bgAnimation.Add("river");
 						gameObject = Resources.Load(roadprefabPath +"road1") as GameObject;
-						gameObject = Instantiate(gameObject) as GameObject;
+						gameObject = Instantiate(gameObject);
 						gameObject.transform.SetParent(this.transform);
 						gameObject.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount-1;
@@ -74,7 +74,7 @@ public class RoadGenerateM : MonoBehaviour
 				}
 				int nextPos2 = Random.Range(0, 3);
 				gameObject = Resources.Load(roadprefabPath +"road"+ nextPos2) as GameObject;
-				gameObject = Instantiate(gameObject) as GameObject;
+				gameObject = Instantiate(gameObject);
 				gameObject.transform.SetParent(this.transform);
 				gameObject.transform.localScale = new Vector3(1, 1, 1);
 				CurrentRoadNum = this.transform.childCount-1;
@@ -114,7 +114,7 @@ public class RoadGenerateM : MonoBehaviour
 						bgAnimation.Add("tree");
 						bgAnimation.Add("tree");
 						gameObject = Resources.Load(roadprefabPath +"road"+ 0) as GameObject;
-						gameObject = Instantiate(gameObject) as GameObject;
+						gameObject = Instantiate(gameObject);
 						gameObject.transform.SetParent(this.transform);
 						gameObject.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount-1;
@@ -123,7 +123,7 @@ public class RoadGenerateM : MonoBehaviour
 						bgAnimation.Add("cave");
 						bgAnimation.Add("cave");
 						gameObject = Resources.Load(roadprefabPath +"road"+ 2) as GameObject;
-						gameObject = Instantiate(gameObject) as GameObject;
+						gameObject = Instantiate(gameObject);
 						gameObject.transform.SetParent(this.transform);
 						gameObject.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount - 1;
@@ -134,7 +134,7 @@ public class RoadGenerateM : MonoBehaviour
 						bgAnimation.Add("cave");
 						bgAnimation.Add("cave");
 						gameObject = Resources.Load(roadprefabPath +"road"+ 2) as GameObject;
-						gameObject = Instantiate(gameObject) as GameObject;
+						gameObject = Instantiate(gameObject);
 						gameObject.transform.SetParent(this.transform);
 						gameObject.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount-1;
@@ -143,7 +143,7 @@ public class RoadGenerateM : MonoBehaviour
 						bgAnimation.Add("tree");
 						bgAnimation.Add("tree");
 						gameObject = Resources.Load(roadprefabPath +"road"+ 0) as GameObject;
-						gameObject = Instantiate(gameObject) as GameObject;
+						gameObject = Instantiate(gameObject);
 						gameObject.transform.SetParent(this.transform);
 						gameObject.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount - 1;
@@ -153,7 +153,7 @@ public class RoadGenerateM : MonoBehaviour
 				
 				int nextPos3 = Random.Range(0, 3);
 				gameObject = Resources.Load(roadprefabPath +"road"+ nextPos3) as GameObject;
-				gameObject = Instantiate(gameObject) as GameObject;
+				gameObject = Instantiate(gameObject);
 				gameObject.transform.SetParent(this.transform);
 				gameObject.transform.localScale = new Vector3(1, 1, 1);
 				CurrentRoadNum = this.transform.childCount-1;
@@ -187,7 +187,7 @@ public class RoadGenerateM : MonoBehaviour
 				bgAnimation.Add("cave");
 				int nextPos4 = Random.Range(0, 2);
 				gameObject = Resources.Load(roadprefabPath +"road"+ nextPos4) as GameObject;
-				gameObject = Instantiate(gameObject) as GameObject;
+				gameObject = Instantiate(gameObject);
 				gameObject.transform.SetParent(this.transform);
 				gameObject.transform.localScale = new Vector3(1, 1, 1);
 				CurrentRoadNum = this.transform.childCount-1;
@@ -202,7 +202,7 @@ public class RoadGenerateM : MonoBehaviour
 						bgAnimation.Add("river");
 						bgAnimation.Add("river");
 						gameObject = Resources.Load(roadprefabPath +"road"+ 1) as GameObject;
-						gameObject = Instantiate(gameObject) as GameObject;
+						gameObject = Instantiate(gameObject);
 						gameObject.transform.SetParent(this.transform);
 						gameObject.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount-1;
@@ -216,7 +216,7 @@ public class RoadGenerateM : MonoBehaviour
 						bgAnimation.Add("tree");
 						bgAnimation.Add("tree");
 						gameObject = Resources.Load(roadprefabPath +"road"+ 0) as GameObject;
-						gameObject = Instantiate(gameObject) as GameObject;
+						gameObject = Instantiate(gameObject);
 						gameObject.transform.SetParent(this.transform);
 						gameObject.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount-1;
@@ -227,7 +227,7 @@ public class RoadGenerateM : MonoBehaviour
 				}
 				int nextPos5 = Random.Range(0, 3);
 				gameObject = Resources.Load(roadprefabPath +"road"+ nextPos5) as GameObject;
-				gameObject = Instantiate(gameObject) as GameObject;
+				gameObject = Instantiate(gameObject);
 				gameObject.transform.SetParent(this.transform);
 				gameObject.transform.localScale = new Vector3(1, 1, 1);
 				CurrentRoadNum = this.transform.childCount-1;
@@ -259,7 +259,7 @@ public class RoadGenerateM : MonoBehaviour
 				break;
 		}
 		gameObject = Resources.Load(roadprefabPath +"road"+3) as GameObject;
-		gameObject = Instantiate(gameObject) as GameObject;
+		gameObject = Instantiate(gameObject);
 		gameObject.transform.SetParent(this.transform);
 		gameObject.transform.localScale = new Vector3(1, 1, 1);
 		CurrentRoadNum = this.transform.childCount-1;

@@ -25,7 +25,7 @@ public class cableDriveM : MonoBehaviour
         gameisEnd = false;
 
         // bg2/door 淡出
-        DG.Tweening.ShortcutExtensions46.DOFade(transform.Find("bg2/door").GetComponent<UnityEngine.UI.Image>(), 0f, 1f);
+        transform.Find("bg2/door").GetComponent<UnityEngine.UI.Image>().DOFade(0f, 1f);
 
         // 提示
         if (TipsManager.instance.GetisShowTips() && TipsManager.instance.GetdrivegameTip())

@@ -174,7 +174,7 @@ public class highspeedrailDriveM : MonoBehaviour
     IEnumerator showStar()
     {
         transform.Find("star").gameObject.SetActive(true);
-        yield return new WaitForSeconds(900f / 1000f);
+        yield return new WaitForSeconds(0.9f);
         transform.Find("star").gameObject.SetActive(false);
     }
     public moveDirection GetMoveDirection(Vector2 kolaPos, Vector2 mousePos)

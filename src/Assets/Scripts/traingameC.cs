@@ -216,7 +216,7 @@ public class traingameC : MonoBehaviour {
 
 	private void GenerateTrain(){
 		go = Resources.Load (trainPrefab + GameData.instance.trainName) as GameObject;
-		go = Instantiate (go,transform.Find("train").transform) as GameObject;
+		go = Instantiate (go,transform.Find("train").transform);
 		Texture2D drawTexture = GameData.instance.drawTexture;
 		Texture2D stickerTexture = GameData.instance.stickerTexture;
 		if (drawTexture != null){

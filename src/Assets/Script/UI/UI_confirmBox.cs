@@ -193,7 +193,7 @@ public class UI_confirmBox : MonoBehaviour
               int a;
               int.TryParse(date.ToString(), out a);
 
-              int b = int.Parse(System.DateTime.Now.Year.ToString());
+              int b = System.DateTime.Now.Year;
 
               if (b - a >= 16 && b - a <= 100)
               {

@@ -31,7 +31,7 @@ public class UI_startscene : MonoBehaviour
     void Start()
     {
         ADManager.instance.showInterstital("home");
-        ADManager.instance.SetNativeAdSize((int)(Screen.width / 2), (int)(Screen.height / 2));
+        ADManager.instance.SetNativeAdSize(Screen.width / 2, Screen.height / 2);
         ADManager.instance.Showbanner();
         PluginManager.Instance.ShowNativeIconAd();
         IapManager.instance.CheckIAP();

@@ -219,7 +219,7 @@ namespace brameTia
 
 		IEnumerator PlayQuickSound(string name)
 		{
-			GameObject temp = Instantiate(go) as GameObject;
+			GameObject temp = Instantiate(go);
 			temp.transform.SetParent(transform);
 			temp.GetComponent<AudioSource>().clip = Resources.Load<AudioClip>(soundPath + name);
 			temp.GetComponent<AudioSource>().Play();

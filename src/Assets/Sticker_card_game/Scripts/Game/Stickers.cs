@@ -82,7 +82,7 @@ public class Stickers : GameBase
         {
             drawBody.GetComponent<SpriteRenderer>().sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 
-            float scale = (float)bodySpriteRect.width / texture.width;
+            float scale = bodySpriteRect.width / texture.width;
             drawBody.localScale = new Vector3(scale, scale, 1);
             drawBody.position = trainBody.position;
         }
@@ -124,7 +124,7 @@ public class Stickers : GameBase
     public void OnEndDragAction(UGUIDrag drag, PointerEventData pointerEventData)
     {
         addedStickNumber++;
-        Transform sticker = Instantiate(stickerPrefab) as Transform;
+        Transform sticker = Instantiate(stickerPrefab);
         sticker.GetComponent<SpriteRenderer>().sprite = drag.GetComponent<Image>().sprite;
         sticker.GetComponent<SpriteRenderer>().sortingOrder = stickerPrefab.GetComponent<SpriteRenderer>().sortingOrder + addedStickNumber;
         sticker.GetComponent<SpriteRenderer>().enabled = true;
