@@ -128,8 +128,7 @@ public class traingameC : MonoBehaviour {
 				{
 					 if( hit.collider.gameObject.tag == "drivegame")
 					{
-						GameObject go = hit.collider.gameObject;
-						if(go.name == "btn_complete")
+						if(hit.collider.gameObject.name == "btn_complete")
 						{
 							if (currentTarget != "complete")
 							{

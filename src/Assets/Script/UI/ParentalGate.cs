@@ -199,7 +199,6 @@ public class ParentalGate : MonoBehaviour
 
     public void RefreshText()
     {
-        GameObject game = GameObject.Find("Game");
         date.Remove(0, date.Length);
         this.transform.Find("number/txt_date").GetComponent<Text>().text = date.ToString();
         this.transform.Find("number/txt_msg1").GetComponent<Text>().text = LanguageManager.instance.GetTargetStr("Are you a grown-up?");

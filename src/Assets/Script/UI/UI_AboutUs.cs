@@ -4,8 +4,7 @@ using UnityEngine.UI;
 public class UI_AboutUs : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
-        bool bl= IapManager.instance.SwitchState("wechat");
-        this.transform.Find("btn_wechat").gameObject.SetActive(bl);
+        this.transform.Find("btn_wechat").gameObject.SetActive(IapManager.instance.SwitchState("wechat"));
 	}
 
     public void WeChatBrnClick(Button button)

@@ -248,8 +248,7 @@ public class FoodFlipCard : MonoBehaviour
 			
 			for (int a = 0; a < sequencesHint.Count; a++)
 			{
-				Sequence sequence = sequencesHint[a];
-				sequence.Kill();
+				sequencesHint[a].Kill();
 			}
 
 			succedSoundIdx++;
@@ -310,8 +309,7 @@ public class FoodFlipCard : MonoBehaviour
 					if (matchNumber >= icons.Count)
 					{
 						ScheduleManager.Schedule(() => {
-							GameObject game = UnityEngine.GameObject.Find("Game");
-							game.SendMessage("LevelUp");
+							UnityEngine.GameObject.Find("Game").SendMessage("LevelUp");
 						}, 1, false, 1);
 					}
 				});

@@ -105,10 +105,6 @@ public class ADManager
         }
     }
 
-    void DG()
-    {
-    }
-
     public bool IncludeAd()
     {
         if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)

@@ -71,8 +71,7 @@ public class OpenWebPage {
 
     public void ShowRestoreBox(){
         JsonData uijd= LanguageManager.instance.GetUILanguage();
-        string restoreBtn = uijd["restoreMessage"].ToString();
-        PopAlert(restoreBtn);
+        PopAlert(uijd["restoreMessage"].ToString());
     }
 
     public void OpenAppstore() {

@@ -52,8 +52,6 @@ public class GameBase : MonoBehaviour
 
         RenderTexture.active = null;
         shareCamera.targetTexture = null;
-        byte[] m_bytes = texture.EncodeToPNG();
-
         RenderTexture.active = null;
         //自己的游戏逻辑
         NextScene(texture);

@@ -33,8 +33,7 @@ public class DrawSelect:MonoBehaviour
 
     public void OnTrainClick(SpriteTouch spriteTouch)
 	{
-        char[] chars = { '_' };
-		string trainName = spriteTouch.name.Split(chars)[0];
+		string trainName = spriteTouch.name.Split('_')[0];
 		GameData.instance.trainName = trainName;
 		SceneManager.LoadScene("DrawLineMask");
 	}

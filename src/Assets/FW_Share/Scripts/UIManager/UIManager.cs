@@ -60,8 +60,7 @@ public class UIManager : MonoBehaviour {
     public IEnumerator LockScreenCoroutine(float unlockTime)
     {
         yield return new WaitForSeconds(0.01f);
-        GameObject go = GameObject.Find("EventSystem");
-        UnityEngine.EventSystems.EventSystem eventSystem = go.GetComponent<UnityEngine.EventSystems.EventSystem>();
+        UnityEngine.EventSystems.EventSystem eventSystem = GameObject.Find("EventSystem").GetComponent<UnityEngine.EventSystems.EventSystem>();
         eventSystem.enabled = false;
         if (unlockTime > 0)
         {
@@ -72,8 +71,7 @@ public class UIManager : MonoBehaviour {
     {
         yield return new WaitForSeconds(time);
         
-        GameObject go = GameObject.Find("EventSystem");
-        UnityEngine.EventSystems.EventSystem eventSystem = go.GetComponent<UnityEngine.EventSystems.EventSystem>();
+        UnityEngine.EventSystems.EventSystem eventSystem = GameObject.Find("EventSystem").GetComponent<UnityEngine.EventSystems.EventSystem>();
         eventSystem.enabled = false;
         eventSystem.enabled = true;
     }

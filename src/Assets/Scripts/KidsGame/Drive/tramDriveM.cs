@@ -33,7 +33,7 @@ public class tramDriveM : MonoBehaviour {
     Vector2 firstPos = Vector2.zero;
 
     void Start () {
-        var train = transform.Find("train").GetComponent<RectTransform>().DOAnchorPosX(-370, 2).OnComplete(() =>
+        transform.Find("train").GetComponent<RectTransform>().DOAnchorPosX(-370, 2).OnComplete(() =>
         {
             transform.Find("bg2/door").GetComponent<Image>().DOFade(0,0.5f);
             gameisEnd = false;
@@ -107,7 +107,7 @@ public class tramDriveM : MonoBehaviour {
                                 transform.Find("btn_complete").GetComponent<RectTransform>().DOAnchorPosY(-120, 2).SetEase(Ease.OutQuint).OnComplete(() =>
                                 {
                                    
-                                    var train = transform.Find("train").GetComponent<RectTransform>().DOAnchorPosX(1250, 2).SetEase(Ease.InQuad).OnComplete(() =>
+                                    transform.Find("train").GetComponent<RectTransform>().DOAnchorPosX(1250, 2).SetEase(Ease.InQuad).OnComplete(() =>
                                     {
                                         transform.Find("levelanimation").gameObject.SetActive(true);
                                         transform.Find("levelanimation/LevelUp2").GetComponent<LevelUp2>().ShowLevelUp();
@@ -168,7 +168,7 @@ public class tramDriveM : MonoBehaviour {
                     AudioManager.instance.PlaySound("siren_sound");
                     transform.Find("btn_complete").GetComponent<RectTransform>().DOAnchorPosY(-120, 2).SetEase(Ease.OutQuint).OnComplete(() =>
                     {
-                        var train = transform.Find("train").GetComponent<RectTransform>().DOAnchorPosX(1250, 2).SetEase(Ease.InQuad).OnComplete(() =>
+                        transform.Find("train").GetComponent<RectTransform>().DOAnchorPosX(1250, 2).SetEase(Ease.InQuad).OnComplete(() =>
                         {
                             transform.Find("levelanimation").gameObject.SetActive(true);
                             transform.Find("levelanimation/LevelUp2").GetComponent<LevelUp2>().ShowLevelUp();

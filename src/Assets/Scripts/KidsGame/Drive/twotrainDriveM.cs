@@ -36,7 +36,7 @@ public class twotrainDriveM : MonoBehaviour {
     void Start ()
     {
 
-        var train = transform.Find("train").GetComponent<RectTransform>().DOAnchorPosX(-400, 2).OnComplete(() =>
+        transform.Find("train").GetComponent<RectTransform>().DOAnchorPosX(-400, 2).OnComplete(() =>
         {
             transform.Find("bg2/door").GetComponent<Image>().DOFade(0, 0.5f);
             gameisEnd = false;
@@ -110,7 +110,7 @@ public class twotrainDriveM : MonoBehaviour {
                                 transform.Find("btn_complete").GetComponent<RectTransform>().DOAnchorPosY(-120, 2).SetEase(Ease.OutQuint).OnComplete(() =>
                                 {
 
-                                    var train = transform.Find("train").GetComponent<RectTransform>().DOAnchorPosX(1500, 2).SetEase(Ease.InQuad).OnComplete(() =>
+                                    transform.Find("train").GetComponent<RectTransform>().DOAnchorPosX(1500, 2).SetEase(Ease.InQuad).OnComplete(() =>
                                     {
                                         transform.Find("levelanimation").gameObject.SetActive(true);
                                         transform.Find("levelanimation/LevelUp2").GetComponent<LevelUp2>().ShowLevelUp();
@@ -171,7 +171,7 @@ public class twotrainDriveM : MonoBehaviour {
                     AudioManager.instance.PlaySound("siren_sound");
                     transform.Find("btn_complete").GetComponent<RectTransform>().DOAnchorPosY(-120, 2).SetEase(Ease.OutQuint).OnComplete(() =>
                     {
-                        var train = transform.Find("train").GetComponent<RectTransform>().DOAnchorPosX(1500, 2).SetEase(Ease.InQuad).OnComplete(() =>
+                        transform.Find("train").GetComponent<RectTransform>().DOAnchorPosX(1500, 2).SetEase(Ease.InQuad).OnComplete(() =>
                         {
                             transform.Find("levelanimation").gameObject.SetActive(true);
                             transform.Find("levelanimation/LevelUp2").GetComponent<LevelUp2>().ShowLevelUp();
