@@ -119,30 +119,30 @@ public class completeCon : MonoBehaviour {
             }
         }
     }
-    public moveDirection GetMoveDirection(Vector2 kolaPos, Vector2 mousePos)
+    public moveDirection GetMoveDirection(Vector2 startPos, Vector2 mousePos)
     {
         // 求鼠标滑动这个向量和横向单位向量的夹角，即方向与横向单位向量的夹角
-        float tan = Vector2.Angle(mousePos - kolaPos, Vector2.right);
+        float angle = Vector2.Angle(mousePos - startPos, Vector2.right);
 
         // 方向判断
-        if (kolaPos.y > mousePos.y)
+        if (startPos.y > mousePos.y)
         {
-            tan = 360 - tan;
+            angle = 360 - angle;
         }
 
-        if ((tan > 315 && tan < 360) || (tan > 0 && tan < 15))
+        if ((angle > 315 && angle < 360) || (angle > 0 && angle < 15))
         {
             return moveDirection.right;
         }
-        if (tan > 15 && tan < 160)
+        if (angle > 15 && angle < 160)
         {
             return moveDirection.up;
         }
-        if (tan > 160 && tan < 225)
+        if (angle > 160 && angle < 225)
         {
             return moveDirection.left;
         }
-        if (tan > 225 && tan < 315)
+        if (angle > 225 && angle < 315)
         {
             return moveDirection.down;
         }

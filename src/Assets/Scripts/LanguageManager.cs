@@ -32,10 +32,10 @@ public class LanguageManager {
         SetInitializeLanguage();
     }
 
-    public void setLangeuage(string country)
+    public void setLangeuage(string languageName)
     {
-        CurrentLanguageName = country;
-        switch (country){
+        CurrentLanguageName = languageName;
+        switch (languageName){
             case "English":
                 currentUILanguage=UIjd["Language"][0]["English"][0];
                 CurrentFont = Resources.Load("Font/English") as Font;
@@ -95,7 +95,7 @@ public class LanguageManager {
                 break;
         }
 
-        if (country == "Arabic")
+        if (languageName == "Arabic")
         {
             isArabic = true;
         }
@@ -184,11 +184,11 @@ public class LanguageManager {
     }
 
 
-    public string GetTargetStr(string temp)
+    public string GetTargetStr(string key)
     {
-        if (currentUILanguage.ContainsKey(temp))
+        if (currentUILanguage.ContainsKey(key))
         {
-            return currentUILanguage[temp].ToString() ;
+            return currentUILanguage[key].ToString() ;
         }
         else
         {

@@ -6,7 +6,7 @@ public class RoadGenerateM : MonoBehaviour
 
 	private float distance;
 	private string roadprefabPath = "GamePrefab/3_traingame/Road/";
-	private GameObject gameObject;
+	private GameObject road;
 	private int CurrentRoadNum = 2;
 
 	private List<string> bgAnimation = new List<string>();
@@ -20,12 +20,12 @@ public class RoadGenerateM : MonoBehaviour
 	public void GenerateRoad()
 	{
 		int pos = Random.Range(0, 3);
-		gameObject = Resources.Load(roadprefabPath +"road"+ pos) as GameObject;
-		gameObject = Instantiate(gameObject);
-		gameObject.transform.SetParent(this.transform);
-		gameObject.transform.localScale = new Vector3(1, 1, 1);
+		road = Resources.Load(roadprefabPath +"road"+ pos) as GameObject;
+		road = Instantiate(road);
+		road.transform.SetParent(this.transform);
+		road.transform.localScale = new Vector3(1, 1, 1);
 		CurrentRoadNum = this.transform.childCount-1;
-		gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
+		road.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
 		switch(pos)
 		{
 			case 0:
@@ -33,12 +33,12 @@ public class RoadGenerateM : MonoBehaviour
 				bgAnimation.Add("tree");
 				bgAnimation.Add("tree");
 				int nextPos = Random.Range(1, 3);
-				gameObject = Resources.Load(roadprefabPath +"road"+ nextPos) as GameObject;
-				gameObject = Instantiate(gameObject);
-				gameObject.transform.SetParent(this.transform);
-				gameObject.transform.localScale = new Vector3(1, 1, 1);
+				road = Resources.Load(roadprefabPath +"road"+ nextPos) as GameObject;
+				road = Instantiate(road);
+				road.transform.SetParent(this.transform);
+				road.transform.localScale = new Vector3(1, 1, 1);
 				CurrentRoadNum = this.transform.childCount-1;
-				gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
+				road.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
 				switch(nextPos)
 				{
 					case 1:
@@ -48,12 +48,12 @@ public class RoadGenerateM : MonoBehaviour
 						bgAnimation.Add("normal");
 						bgAnimation.Add("cave");
 						bgAnimation.Add("cave");
-						gameObject = Resources.Load(roadprefabPath +"road2") as GameObject;
-						gameObject = Instantiate(gameObject);
-						gameObject.transform.SetParent(this.transform);
-						gameObject.transform.localScale = new Vector3(1, 1, 1);
+						road = Resources.Load(roadprefabPath +"road2") as GameObject;
+						road = Instantiate(road);
+						road.transform.SetParent(this.transform);
+						road.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount-1;
-						gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
+						road.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
 						break;
 					case 2:
 						bgAnimation.Add("normal");
@@ -62,23 +62,23 @@ public class RoadGenerateM : MonoBehaviour
 						bgAnimation.Add("normal");
 						bgAnimation.Add("river");
 						bgAnimation.Add("river");
-						gameObject = Resources.Load(roadprefabPath +"road1") as GameObject;
-						gameObject = Instantiate(gameObject);
-						gameObject.transform.SetParent(this.transform);
-						gameObject.transform.localScale = new Vector3(1, 1, 1);
+						road = Resources.Load(roadprefabPath +"road1") as GameObject;
+						road = Instantiate(road);
+						road.transform.SetParent(this.transform);
+						road.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount-1;
-						gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
+						road.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
 						break;
 					default:
 						break;
 				}
 				int nextPos2 = Random.Range(0, 3);
-				gameObject = Resources.Load(roadprefabPath +"road"+ nextPos2) as GameObject;
-				gameObject = Instantiate(gameObject);
-				gameObject.transform.SetParent(this.transform);
-				gameObject.transform.localScale = new Vector3(1, 1, 1);
+				road = Resources.Load(roadprefabPath +"road"+ nextPos2) as GameObject;
+				road = Instantiate(road);
+				road.transform.SetParent(this.transform);
+				road.transform.localScale = new Vector3(1, 1, 1);
 				CurrentRoadNum = this.transform.childCount-1;
-				gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
+				road.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
 				switch (nextPos2)
 				{
 					case 0:
@@ -113,51 +113,51 @@ public class RoadGenerateM : MonoBehaviour
 						bgAnimation.Add("tree");
 						bgAnimation.Add("tree");
 						bgAnimation.Add("tree");
-						gameObject = Resources.Load(roadprefabPath +"road"+ 0) as GameObject;
-						gameObject = Instantiate(gameObject);
-						gameObject.transform.SetParent(this.transform);
-						gameObject.transform.localScale = new Vector3(1, 1, 1);
+						road = Resources.Load(roadprefabPath +"road"+ 0) as GameObject;
+						road = Instantiate(road);
+						road.transform.SetParent(this.transform);
+						road.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount-1;
-						gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
+						road.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
 						bgAnimation.Add("normal");
 						bgAnimation.Add("cave");
 						bgAnimation.Add("cave");
-						gameObject = Resources.Load(roadprefabPath +"road"+ 2) as GameObject;
-						gameObject = Instantiate(gameObject);
-						gameObject.transform.SetParent(this.transform);
-						gameObject.transform.localScale = new Vector3(1, 1, 1);
+						road = Resources.Load(roadprefabPath +"road"+ 2) as GameObject;
+						road = Instantiate(road);
+						road.transform.SetParent(this.transform);
+						road.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount - 1;
-						gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum) * 1667, -70, 0);
+						road.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum) * 1667, -70, 0);
 						break;
 					default:
 						bgAnimation.Add("normal");
 						bgAnimation.Add("cave");
 						bgAnimation.Add("cave");
-						gameObject = Resources.Load(roadprefabPath +"road"+ 2) as GameObject;
-						gameObject = Instantiate(gameObject);
-						gameObject.transform.SetParent(this.transform);
-						gameObject.transform.localScale = new Vector3(1, 1, 1);
+						road = Resources.Load(roadprefabPath +"road"+ 2) as GameObject;
+						road = Instantiate(road);
+						road.transform.SetParent(this.transform);
+						road.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount-1;
-						gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
+						road.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
 						bgAnimation.Add("tree");
 						bgAnimation.Add("tree");
 						bgAnimation.Add("tree");
-						gameObject = Resources.Load(roadprefabPath +"road"+ 0) as GameObject;
-						gameObject = Instantiate(gameObject);
-						gameObject.transform.SetParent(this.transform);
-						gameObject.transform.localScale = new Vector3(1, 1, 1);
+						road = Resources.Load(roadprefabPath +"road"+ 0) as GameObject;
+						road = Instantiate(road);
+						road.transform.SetParent(this.transform);
+						road.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount - 1;
-						gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum) * 1667, -70, 0);
+						road.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum) * 1667, -70, 0);
 						break;
 				}
 				
 				int nextPos3 = Random.Range(0, 3);
-				gameObject = Resources.Load(roadprefabPath +"road"+ nextPos3) as GameObject;
-				gameObject = Instantiate(gameObject);
-				gameObject.transform.SetParent(this.transform);
-				gameObject.transform.localScale = new Vector3(1, 1, 1);
+				road = Resources.Load(roadprefabPath +"road"+ nextPos3) as GameObject;
+				road = Instantiate(road);
+				road.transform.SetParent(this.transform);
+				road.transform.localScale = new Vector3(1, 1, 1);
 				CurrentRoadNum = this.transform.childCount-1;
-				gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
+				road.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
 				switch (nextPos3)
 				{
 					case 0:
@@ -186,12 +186,12 @@ public class RoadGenerateM : MonoBehaviour
 				bgAnimation.Add("cave");
 				bgAnimation.Add("cave");
 				int nextPos4 = Random.Range(0, 2);
-				gameObject = Resources.Load(roadprefabPath +"road"+ nextPos4) as GameObject;
-				gameObject = Instantiate(gameObject);
-				gameObject.transform.SetParent(this.transform);
-				gameObject.transform.localScale = new Vector3(1, 1, 1);
+				road = Resources.Load(roadprefabPath +"road"+ nextPos4) as GameObject;
+				road = Instantiate(road);
+				road.transform.SetParent(this.transform);
+				road.transform.localScale = new Vector3(1, 1, 1);
 				CurrentRoadNum = this.transform.childCount-1;
-				gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
+				road.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
 				switch (nextPos4)
 				{
 					case 0:
@@ -201,12 +201,12 @@ public class RoadGenerateM : MonoBehaviour
 						bgAnimation.Add("normal");
 						bgAnimation.Add("river");
 						bgAnimation.Add("river");
-						gameObject = Resources.Load(roadprefabPath +"road"+ 1) as GameObject;
-						gameObject = Instantiate(gameObject);
-						gameObject.transform.SetParent(this.transform);
-						gameObject.transform.localScale = new Vector3(1, 1, 1);
+						road = Resources.Load(roadprefabPath +"road"+ 1) as GameObject;
+						road = Instantiate(road);
+						road.transform.SetParent(this.transform);
+						road.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount-1;
-						gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
+						road.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
 						break;
 					case 1:
 						bgAnimation.Add("river");
@@ -215,23 +215,23 @@ public class RoadGenerateM : MonoBehaviour
 						bgAnimation.Add("tree");
 						bgAnimation.Add("tree");
 						bgAnimation.Add("tree");
-						gameObject = Resources.Load(roadprefabPath +"road"+ 0) as GameObject;
-						gameObject = Instantiate(gameObject);
-						gameObject.transform.SetParent(this.transform);
-						gameObject.transform.localScale = new Vector3(1, 1, 1);
+						road = Resources.Load(roadprefabPath +"road"+ 0) as GameObject;
+						road = Instantiate(road);
+						road.transform.SetParent(this.transform);
+						road.transform.localScale = new Vector3(1, 1, 1);
 						CurrentRoadNum = this.transform.childCount-1;
-						gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
+						road.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
 						break;
 					default:
 						break;
 				}
 				int nextPos5 = Random.Range(0, 3);
-				gameObject = Resources.Load(roadprefabPath +"road"+ nextPos5) as GameObject;
-				gameObject = Instantiate(gameObject);
-				gameObject.transform.SetParent(this.transform);
-				gameObject.transform.localScale = new Vector3(1, 1, 1);
+				road = Resources.Load(roadprefabPath +"road"+ nextPos5) as GameObject;
+				road = Instantiate(road);
+				road.transform.SetParent(this.transform);
+				road.transform.localScale = new Vector3(1, 1, 1);
 				CurrentRoadNum = this.transform.childCount-1;
-				gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
+				road.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
 				switch (nextPos5)
 				{
 					case 0:
@@ -258,12 +258,12 @@ public class RoadGenerateM : MonoBehaviour
 			default:
 				break;
 		}
-		gameObject = Resources.Load(roadprefabPath +"road"+3) as GameObject;
-		gameObject = Instantiate(gameObject);
-		gameObject.transform.SetParent(this.transform);
-		gameObject.transform.localScale = new Vector3(1, 1, 1);
+		road = Resources.Load(roadprefabPath +"road"+3) as GameObject;
+		road = Instantiate(road);
+		road.transform.SetParent(this.transform);
+		road.transform.localScale = new Vector3(1, 1, 1);
 		CurrentRoadNum = this.transform.childCount-1;
-		gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
+		road.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((CurrentRoadNum)*1667,-70,0);
 	}
 	public List<string> GetBgAnimation()
 	{

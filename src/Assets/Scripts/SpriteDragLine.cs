@@ -411,17 +411,17 @@ public class SpriteDragLine : MonoBehaviour
             xpos = Mathf.Min(startT.position.x, endT.position.x);
         }
 
-        Vector3 ves = new Vector3(xpos, k * xpos + b, pos.z);
+        Vector3 pointOnLine = new Vector3(xpos, k * xpos + b, pos.z);
         if (singleDirection)
         {
-            if (Vector3.Distance(ves, endT.position) >= Vector3.Distance(lastVector, endT.position))
+            if (Vector3.Distance(pointOnLine, endT.position) >= Vector3.Distance(lastVector, endT.position))
             {
-                ves = lastVector;
+                pointOnLine = lastVector;
             }
-            lastVector = ves;
+            lastVector = pointOnLine;
         }
 
-        return ves;
+        return pointOnLine;
     }
 
     public bool LineEnd()

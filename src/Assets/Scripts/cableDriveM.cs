@@ -182,10 +182,10 @@ public class cableDriveM : MonoBehaviour
         transform.Find("star").gameObject.SetActive(false);
     }
 
-    public moveDirection GetMoveDirection(Vector2 kolaPos, Vector2 mousePos)
+    public moveDirection GetMoveDirection(Vector2 startPos, Vector2 mousePos)
     {
-        float angle = Vector2.Angle(mousePos - kolaPos, Vector2.right);
-        if (kolaPos.y > mousePos.y) angle = 360f - angle;
+        float angle = Vector2.Angle(mousePos - startPos, Vector2.right);
+        if (startPos.y > mousePos.y) angle = 360f - angle;
         if ((angle > 315f && angle < 360f) || (angle > 0f && angle < 15))
             return moveDirection.right;
         else if (angle > 15f && angle < 160f)

@@ -183,11 +183,11 @@ public class traingameC : MonoBehaviour {
 		transform.Find("star").gameObject.SetActive(false);
 	}
 
-	public moveDirection GetMoveDirection(Vector2 kolaPos, Vector2 mousePos)
+	public moveDirection GetMoveDirection(Vector2 startPos, Vector2 mousePos)
 	{
 		//根据鼠标滑动方向，实现移动平台上的物体的移动
-		float angle = Vector2.Angle(mousePos - kolaPos, Vector2.right);
-		if (kolaPos.y > mousePos.y)
+		float angle = Vector2.Angle(mousePos - startPos, Vector2.right);
+		if (startPos.y > mousePos.y)
 		{
 			angle = 360 - angle;
 		}

@@ -374,10 +374,10 @@ public class traininfoM : MonoBehaviour
     /// <summary>
     /// 这个是判断滑动方向
     /// </summary>
-    public moveDirection GetMoveDirection(Vector2 kolaPos, Vector2 mousePos)
+    public moveDirection GetMoveDirection(Vector2 startPos, Vector2 mousePos)
     {
-        float angle = Vector2.Angle(mousePos - kolaPos, Vector2.right);
-        if (kolaPos.y > mousePos.y) angle = 360 - angle;
+        float angle = Vector2.Angle(mousePos - startPos, Vector2.right);
+        if (startPos.y > mousePos.y) angle = 360 - angle;
         if ((angle > 315 && angle < 360) || angle < 15 && angle > 0)
         {
             return moveDirection.right;

@@ -190,12 +190,12 @@ public class UI_confirmBox : MonoBehaviour
         transform.Find("number/btn_check").GetComponent<Button>().onClick.AddListener(
           () => {
               AudioManager.instance.PlayButtonSound();
-              int a;
-              int.TryParse(date.ToString(), out a);
+              int birthYear;
+              int.TryParse(date.ToString(), out birthYear);
 
-              int b = System.DateTime.Now.Year;
+              int currentYear = System.DateTime.Now.Year;
 
-              if (b - a >= 16 && b - a <= 100)
+              if (currentYear - birthYear >= 16 && currentYear - birthYear <= 100)
               {
                   this.gameObject.SetActive(false);
                   switch (this.currentType)

@@ -176,10 +176,10 @@ public class bulletDriveM : MonoBehaviour
 	}
 
 
-	public moveDirection GetMoveDirection(Vector2 kolaPos, Vector2 mousePos)
+	public moveDirection GetMoveDirection(Vector2 startPos, Vector2 mousePos)
 	{
-		float angle = Vector2.Angle(mousePos - kolaPos, Vector2.right);
-		if(kolaPos.y > mousePos.y)
+		float angle = Vector2.Angle(mousePos - startPos, Vector2.right);
+		if(startPos.y > mousePos.y)
 		{
 			angle = 360 - angle;
 		}

@@ -73,8 +73,8 @@ public class FoodFlipCard : MonoBehaviour
 		}
 	}
 
-	private Transform leftIcon;
-	private Transform rightIcon;
+	private Transform firstCard;
+	private Transform secondCard;
 
 	public void ShowIcons(List<Sprite> icons)
 	{
@@ -189,7 +189,7 @@ public class FoodFlipCard : MonoBehaviour
 		//cards
 		Transform cards = transform.Find("FoodFlipCardFrame");
 
-		//foreach card, disable it
+		//foreach card, turn it face down
 		foreach (Transform card in cards)
 		{
 			SpriteRenderer icon = card.Find("icon").GetComponent<SpriteRenderer>();
@@ -242,9 +242,9 @@ public class FoodFlipCard : MonoBehaviour
 
 	void CheckMatch()
 	{
-		if (leftIcon.name == rightIcon.name)
+		if (firstCard.name == secondCard.name)
 		{
-			Transform mouth = train.Find(leftIcon.name);
+			Transform mouth = train.Find(firstCard.name);
 			
 			for (int a = 0; a < sequencesHint.Count; a++)
 			{
@@ -254,26 +254,26 @@ public class FoodFlipCard : MonoBehaviour
 			succedSoundIdx++;
 			succedSoundIdx %= 4;
 			AudioManager.instance.PlaySound("right2");
-			AudioManager.instance.PlayVoice(leftIcon.name);
+			AudioManager.instance.PlayVoice(firstCard.name);
 
 			//disable touch component
-			leftIcon.GetComponent<SpriteTouch>().enabled = false;
-			rightIcon.GetComponent<SpriteTouch>().enabled = false;
+			firstCard.GetComponent<SpriteTouch>().enabled = false;
+			secondCard.GetComponent<SpriteTouch>().enabled = false;
 			
 			//move to mouths heart
-			Transform foodItem1 = Instantiate<Transform>(leftIcon);
-			foodItem1.position = leftIcon.position;
-			foodItem1.localScale = leftIcon.localScale;
+			Transform foodItem1 = Instantiate<Transform>(firstCard);
+			foodItem1.position = firstCard.position;
+			foodItem1.localScale = firstCard.localScale;
 			foodItem1.Find("brand").GetComponent<SpriteRenderer>().sortingOrder = 401;
 			foodItem1.Find("icon").GetComponent<SpriteRenderer>().sortingOrder = 402;
-			Transform foodItem2 = Instantiate<Transform>(rightIcon);
-			foodItem2.position = rightIcon.position;
-			foodItem2.localScale = rightIcon.localScale;
+			Transform foodItem2 = Instantiate<Transform>(secondCard);
+			foodItem2.position = secondCard.position;
+			foodItem2.localScale = secondCard.localScale;
 			foodItem2.Find("brand").GetComponent<SpriteRenderer>().sortingOrder = 411;
 			foodItem2.Find("icon").GetComponent<SpriteRenderer>().sortingOrder = 412;
 			//hide icons
-			leftIcon.gameObject.SetActive(false);
-			rightIcon.gameObject.SetActive(false);
+			firstCard.gameObject.SetActive(false);
+			secondCard.gameObject.SetActive(false);
 
 			//get half half
 			Vector3 half = new Vector3((foodItem1.position.x + foodItem2.position.x) / 2f,
@@ -296,8 +296,8 @@ public class FoodFlipCard : MonoBehaviour
 					mouth.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/FlipCard/" + iconName.Replace("_1", "_2"));
 				});
 						
-				leftIcon = null;
-				rightIcon = null;
+				firstCard = null;
+				secondCard = null;
 				
 				UIManager.instance.ShowParticle3D(foodItem1.parent, foodItem1.localPosition, "Particle/starPartical/kolaStar/prefab/star_yellow");
 
@@ -321,19 +321,19 @@ public class FoodFlipCard : MonoBehaviour
 			AudioManager.instance.PlaySound("wrong2");
 
 			//disable touch component
-			leftIcon.GetComponent<SpriteTouch>().enabled = false;
-			rightIcon.GetComponent<SpriteTouch>().enabled = false;
+			firstCard.GetComponent<SpriteTouch>().enabled = false;
+			secondCard.GetComponent<SpriteTouch>().enabled = false;
 
-			FlipCard(leftIcon, false, ()=>{
+			FlipCard(firstCard, false, ()=>{
 				//enable touch component
-				leftIcon.GetComponent<SpriteTouch>().enabled = true;
-				leftIcon = null;
+				firstCard.GetComponent<SpriteTouch>().enabled = true;
+				firstCard = null;
 			});
 
-			FlipCard(rightIcon, false, ()=>{
+			FlipCard(secondCard, false, ()=>{
 				//enable touch component
-				rightIcon.GetComponent<SpriteTouch>().enabled = true;
-				rightIcon = null;
+				secondCard.GetComponent<SpriteTouch>().enabled = true;
+				secondCard = null;
 			});
 		}
 	}
@@ -343,23 +343,23 @@ public class FoodFlipCard : MonoBehaviour
 		AudioManager.instance.PlaywordSound("card");
 
 		//only two cards can be flipped at most
-		if (leftIcon != null && rightIcon != null)
+		if (firstCard != null && secondCard != null)
 		{
 			//if two cards are flipped, let user waited there
 			return;
 		}
 
-		if (leftIcon == null)
+		if (firstCard == null)
 		{
 			//flip first card
-			leftIcon = st.transform;
-			FlipCard(leftIcon, true); //翻开
+			firstCard = st.transform;
+			FlipCard(firstCard, true); //翻开
 		}
-		else if (rightIcon == null && leftIcon != st.transform)
+		else if (secondCard == null && firstCard != st.transform)
 		{
 			//flip second card
-			rightIcon = st.transform;
-			FlipCard(rightIcon, true, ()=>{ //翻开结束之后
+			secondCard = st.transform;
+			FlipCard(secondCard, true, ()=>{ //翻开结束之后
 				CheckMatch(); //开始匹配
 			});
 		}

@@ -80,14 +80,14 @@ namespace brameTia
         /// <summary>
         /// 设置语音路径
         /// </summary>
-        /// <param name="countryname"></param>
-        public void SetVoiceLoadPath(string countryname)
+        /// <param name="languageName"></param>
+        public void SetVoiceLoadPath(string languageName)
         {
-            if (countryname == "English")
+            if (languageName == "English")
             {
                 voicePath = "Audio/English/";
             }
-            else if (countryname == "ChineseSimplified")
+            else if (languageName == "ChineseSimplified")
             {
                 voicePath = "Audio/Chinese/";
             }

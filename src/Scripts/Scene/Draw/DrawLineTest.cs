@@ -62,9 +62,9 @@ public class DrawLineTest : GameBase {
 		}
 		base.Start();
 
-		string disneyName = GameData.instance.trainName;
-		trainBody.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/Train/"+disneyName+"_top");
-		trainWheel.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/Train/"+disneyName+"_bottom");
+		string trainName = GameData.instance.trainName;
+		trainBody.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/Train/"+trainName+"_top");
+		trainWheel.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/Train/"+trainName+"_bottom");
 		Rect bodySize = trainBody.GetComponent<SpriteRenderer>().sprite.rect;
 		float bodyLeftOffsetX = -bodySize.width/2/100;
 		float bodyLeftOffsetY = -bodySize.height/2/100;
@@ -86,10 +86,10 @@ public class DrawLineTest : GameBase {
 		painter.canvasHeight = (int)bodySize.height;
 		//设置遮罩
 		string position = "_bottom";
-		if (disneyName == "steamtrain"){
+		if (trainName == "steamtrain"){
 			position = "_top";
 		}
-		painter.maskTexture = Resources.Load<Texture>("Image/Train/"+ disneyName + position);
+		painter.maskTexture = Resources.Load<Texture>("Image/Train/"+ trainName + position);
 		painter.Init();
     }
 

@@ -7,9 +7,9 @@ public class DriveTest : MonoBehaviour {
 	public Transform sticker;
 	// Use this for initialization
 	void Start () {
-		string disneyName = GameData.instance.trainName;
-		trainBody.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/Train/"+disneyName+"_top");
-		trainWheel.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/Train/"+disneyName+"_bottom");
+		string trainName = GameData.instance.trainName;
+		trainBody.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/Train/"+trainName+"_top");
+		trainWheel.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/Train/"+trainName+"_bottom");
 
 
 		// 车头设置mask

@@ -22,7 +22,7 @@ public class FlipCard : MonoBehaviour
 	private int panelIdx;
 
 	public Transform levelupMask;
-	private string animalSort = "toycar";
+	private string sortName = "toycar";
 
 	private Transform train;
 
@@ -35,8 +35,8 @@ public class FlipCard : MonoBehaviour
         ADManager.instance.showInterstital("main");
 
         AudioManager.instance.PlaybgMusic("bgm");
-		animalSort = GameData.instance.flipCardSortName;
-		panelIdx = GameData.instance.levelDatas.IndexOf(animalSort);
+		sortName = GameData.instance.flipCardSortName;
+		panelIdx = GameData.instance.levelDatas.IndexOf(sortName);
 		ShowPanel();
 	}
 
@@ -56,7 +56,7 @@ public class FlipCard : MonoBehaviour
 	{
 		panelIdx++;
 		panelIdx %= findSamePanelNames.Count;
-		animalSort = GameData.instance.levelDatas[panelIdx];
+		sortName = GameData.instance.levelDatas[panelIdx];
 		ShowPanel();
 		button.GetComponent<Image>().sprite = Resources.Load<Sprite>("Image/FlipCard/"+(panelIdx+2));
 	}
@@ -64,12 +64,12 @@ public class FlipCard : MonoBehaviour
 	
 	public void LevelUp()
 	{
-		int index = GameData.instance.levelDatas.IndexOf(animalSort);
+		int index = GameData.instance.levelDatas.IndexOf(sortName);
 		index++;
 		index %= GameData.instance.levelDatas.Count;
-		animalSort = GameData.instance.levelDatas[index];
-		GameData.instance.flipCardSortName = animalSort;
-		Vector3 cardPos = Camera.main.transform.position;
+		sortName = GameData.instance.levelDatas[index];
+		GameData.instance.flipCardSortName = sortName;
+		Vector3 cameraPos = Camera.main.transform.position;
 		UIManager.instance.LockScreen();
 		AudioManager.instance.PlaySound("siren_sound");
 		train.Find("trainHead/smog").gameObject.SetActive(true);
@@ -77,7 +77,7 @@ public class FlipCard : MonoBehaviour
 			train.Find("trainHead/smog").gameObject.SetActive(false);
 			AudioManager.instance.PlaySound("game_success_sound");
 			levelupMask.gameObject.SetActive(true);
-			UIManager.instance.ShowLevelUp(transform, new Vector3(cardPos.x, cardPos.y, 0));
+			UIManager.instance.ShowLevelUp(transform, new Vector3(cameraPos.x, cameraPos.y, 0));
 
 			ScheduleManager.Schedule(() =>
 			{
@@ -104,7 +104,7 @@ public class FlipCard : MonoBehaviour
 		box.parent = boxRoot;
 		box.gameObject.SetActive(true);
 
-		Sprite[] icons = Resources.LoadAll<Sprite>("Image/FlipCard/" + animalSort);
+		Sprite[] icons = Resources.LoadAll<Sprite>("Image/FlipCard/" + sortName);
 		List<Sprite> iconList = new List<Sprite>(icons);
 		iconList = MathUtil.RandomSort(iconList);		
 		FoodFlipCard cardCmp = box.GetComponent<FoodFlipCard>();

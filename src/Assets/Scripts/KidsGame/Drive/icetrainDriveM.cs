@@ -16,7 +16,7 @@ public class icetrainDriveM : MonoBehaviour
         all
     }
     #region 变量
-    private Texture2D ingredientTex;
+    private Texture2D carTex;
     private Transform targetTrans;
     private bool gameisEnd = true;
     private Vector2 targetPos = Vector2.zero;
@@ -71,9 +71,9 @@ public class icetrainDriveM : MonoBehaviour
                         if (hit.collider.gameObject.name == "car1")
                         {
                             AudioManager.instance.PlayButtonSound();
-                            ingredientTex = Resources.Load(carPath + "car1") as Texture2D;
-                            transform.Find("target").GetComponent<Image>().sprite = Sprite.Create(ingredientTex, new Rect(0, 0, ingredientTex.width, ingredientTex.height), new Vector2(0.5f, 0.5f));
-                            transform.Find("target").GetComponent<RectTransform>().sizeDelta = new Vector2(ingredientTex.width, ingredientTex.height);
+                            carTex = Resources.Load(carPath + "car1") as Texture2D;
+                            transform.Find("target").GetComponent<Image>().sprite = Sprite.Create(carTex, new Rect(0, 0, carTex.width, carTex.height), new Vector2(0.5f, 0.5f));
+                            transform.Find("target").GetComponent<RectTransform>().sizeDelta = new Vector2(carTex.width, carTex.height);
                             transform.Find("target").gameObject.SetActive(true);
                             currentCar = "car1";
                             transform.Find("chooseBox").gameObject.SetActive(false);
@@ -81,9 +81,9 @@ public class icetrainDriveM : MonoBehaviour
                         else if (hit.collider.gameObject.name == "car2")
                         {
                             AudioManager.instance.PlayButtonSound();
-                            ingredientTex = Resources.Load(carPath + "car2") as Texture2D;
-                            transform.Find("target").GetComponent<Image>().sprite = Sprite.Create(ingredientTex, new Rect(0, 0, ingredientTex.width, ingredientTex.height), new Vector2(0.5f, 0.5f));
-                            transform.Find("target").GetComponent<RectTransform>().sizeDelta = new Vector2(ingredientTex.width, ingredientTex.height);
+                            carTex = Resources.Load(carPath + "car2") as Texture2D;
+                            transform.Find("target").GetComponent<Image>().sprite = Sprite.Create(carTex, new Rect(0, 0, carTex.width, carTex.height), new Vector2(0.5f, 0.5f));
+                            transform.Find("target").GetComponent<RectTransform>().sizeDelta = new Vector2(carTex.width, carTex.height);
                             transform.Find("target").gameObject.SetActive(true);
                             currentCar = "car2";
                             transform.Find("chooseBox").gameObject.SetActive(false);
@@ -91,9 +91,9 @@ public class icetrainDriveM : MonoBehaviour
                         else if (hit.collider.gameObject.name == "car3")
                         {
                             AudioManager.instance.PlayButtonSound();
-                            ingredientTex = Resources.Load(carPath + "car3") as Texture2D;
-                            transform.Find("target").GetComponent<Image>().sprite = Sprite.Create(ingredientTex, new Rect(0, 0, ingredientTex.width, ingredientTex.height), new Vector2(0.5f, 0.5f));
-                            transform.Find("target").GetComponent<RectTransform>().sizeDelta = new Vector2(ingredientTex.width, ingredientTex.height);
+                            carTex = Resources.Load(carPath + "car3") as Texture2D;
+                            transform.Find("target").GetComponent<Image>().sprite = Sprite.Create(carTex, new Rect(0, 0, carTex.width, carTex.height), new Vector2(0.5f, 0.5f));
+                            transform.Find("target").GetComponent<RectTransform>().sizeDelta = new Vector2(carTex.width, carTex.height);
                             transform.Find("target").gameObject.SetActive(true);
                             currentCar = "car3";
                             transform.Find("chooseBox").gameObject.SetActive(false);
@@ -206,10 +206,10 @@ public class icetrainDriveM : MonoBehaviour
         yield return new WaitForSeconds(0.9f);
         transform.Find("star").gameObject.SetActive(false);
     }
-    public moveDirection GetMoveDirection(Vector2 kolaPos, Vector2 mousePos)
+    public moveDirection GetMoveDirection(Vector2 startPos, Vector2 mousePos)
     {
-        float angle = Vector2.Angle(mousePos - kolaPos, Vector2.right);
-        if (kolaPos.y > mousePos.y)
+        float angle = Vector2.Angle(mousePos - startPos, Vector2.right);
+        if (startPos.y > mousePos.y)
         {
             angle = 360 - angle;
         }

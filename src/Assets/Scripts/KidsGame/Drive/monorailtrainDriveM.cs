@@ -180,12 +180,12 @@ public class monorailtrainDriveM : MonoBehaviour
 		left = 0, right, up, down,
 		none, all
 	}
-	public moveDirection GetMoveDirection(Vector2 kolaPos, Vector2 mousePos)
+	public moveDirection GetMoveDirection(Vector2 startPos, Vector2 mousePos)
 	{
-		//kolaPos重心 mousePos棒棒位置
-		float angle = Vector2.Angle(mousePos - kolaPos, Vector2.right);
+		//startPos起始坐标 mousePos结束坐标
+		float angle = Vector2.Angle(mousePos - startPos, Vector2.right);
 
-		if (kolaPos.y > mousePos.y)
+		if (startPos.y > mousePos.y)
 		{
 			angle = 360 - angle;
 		}

@@ -33,7 +33,7 @@ public class snowtrainDriveM : MonoBehaviour
 				RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
 				if (hit.collider != null && hit.collider.gameObject.tag == "drivegame")
 				{
-					//surface就是积雪
+					//snow就是积雪
 					if (hit.collider.gameObject.name == "snow")
 					{
 						gameisEnd = true;
@@ -121,12 +121,12 @@ public class snowtrainDriveM : MonoBehaviour
 		left = 0, right, up, down,
 		none, all
 	}
-	public moveDirection GetMoveDirection(Vector2 kolaPos, Vector2 mousePos)
+	public moveDirection GetMoveDirection(Vector2 startPos, Vector2 mousePos)
 	{
-		//kolaPos重心 mousePos棒棒位置
-		float angle = Vector2.Angle(mousePos - kolaPos, Vector2.right);
+		//startPos起始坐标 mousePos结束坐标
+		float angle = Vector2.Angle(mousePos - startPos, Vector2.right);
 
-		if (kolaPos.y > mousePos.y)
+		if (startPos.y > mousePos.y)
 		{
 			angle = 360 - angle;
 		}

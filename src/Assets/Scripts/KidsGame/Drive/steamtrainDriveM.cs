@@ -8,7 +8,7 @@ using brameTia;
 
 public class steamtrainDriveM : MonoBehaviour {
 
-	private Texture2D ingredientTex;
+	private Texture2D carTex;
 	private Transform targetTrans;
 	private bool gameisEnd = true;
 	public enum moveDirection{
@@ -63,25 +63,25 @@ public class steamtrainDriveM : MonoBehaviour {
 						transform.Find ("target").transform.position = hit.collider.gameObject.transform.position;
 						if (hit.collider.gameObject.name == "car1") {
 							brameTia.AudioManager.instance.PlayButtonSound ();
-							ingredientTex = Resources.Load (carPath + "car1") as Texture2D;
-							transform.Find ("target").GetComponent<Image> ().sprite = Sprite.Create (ingredientTex, new Rect (0, 0, ingredientTex.width, ingredientTex.height), new Vector2 (0.5f, 0.5f));
-							transform.Find ("target").GetComponent<RectTransform> ().sizeDelta = new Vector2 (ingredientTex.width, ingredientTex.height);
+							carTex = Resources.Load (carPath + "car1") as Texture2D;
+							transform.Find ("target").GetComponent<Image> ().sprite = Sprite.Create (carTex, new Rect (0, 0, carTex.width, carTex.height), new Vector2 (0.5f, 0.5f));
+							transform.Find ("target").GetComponent<RectTransform> ().sizeDelta = new Vector2 (carTex.width, carTex.height);
 							transform.Find ("target").gameObject.SetActive (true);
 							currentCar = "car1";
 							transform.Find ("chooseBox").gameObject.SetActive (false);
 						} else if (hit.collider.gameObject.name == "car2") {
 							brameTia.AudioManager.instance.PlayButtonSound ();
-							ingredientTex = Resources.Load (carPath + "car2") as Texture2D;
-							transform.Find ("target").GetComponent<Image> ().sprite = Sprite.Create (ingredientTex, new Rect (0, 0, ingredientTex.width, ingredientTex.height), new Vector2 (0.5f, 0.5f));
-							transform.Find ("target").GetComponent<RectTransform> ().sizeDelta = new Vector2 (ingredientTex.width, ingredientTex.height);
+							carTex = Resources.Load (carPath + "car2") as Texture2D;
+							transform.Find ("target").GetComponent<Image> ().sprite = Sprite.Create (carTex, new Rect (0, 0, carTex.width, carTex.height), new Vector2 (0.5f, 0.5f));
+							transform.Find ("target").GetComponent<RectTransform> ().sizeDelta = new Vector2 (carTex.width, carTex.height);
 							transform.Find ("target").gameObject.SetActive (true);
 							currentCar = "car2";
 							transform.Find ("chooseBox").gameObject.SetActive (false);
 						} else if (hit.collider.gameObject.name == "car3") {
 							brameTia.AudioManager.instance.PlayButtonSound ();
-							ingredientTex = Resources.Load (carPath + "car3") as Texture2D;
-							transform.Find ("target").GetComponent<Image> ().sprite = Sprite.Create (ingredientTex, new Rect (0, 0, ingredientTex.width, ingredientTex.height), new Vector2 (0.5f, 0.5f));
-							transform.Find ("target").GetComponent<RectTransform> ().sizeDelta = new Vector2 (ingredientTex.width, ingredientTex.height);
+							carTex = Resources.Load (carPath + "car3") as Texture2D;
+							transform.Find ("target").GetComponent<Image> ().sprite = Sprite.Create (carTex, new Rect (0, 0, carTex.width, carTex.height), new Vector2 (0.5f, 0.5f));
+							transform.Find ("target").GetComponent<RectTransform> ().sizeDelta = new Vector2 (carTex.width, carTex.height);
 							transform.Find ("target").gameObject.SetActive (true);
 							currentCar = "car3";
 							transform.Find ("chooseBox").gameObject.SetActive (false);
@@ -170,9 +170,9 @@ public class steamtrainDriveM : MonoBehaviour {
 		transform.Find ("star").gameObject.SetActive (false);
 	}
 	
-	public moveDirection GetMoveDirection(Vector2 kolaPos, Vector2 mousePos) {
-		float wholeAngle = Vector2.Angle (mousePos - kolaPos, Vector2.right);
-		if (kolaPos.y > mousePos.y) {
+	public moveDirection GetMoveDirection(Vector2 startPos, Vector2 mousePos) {
+		float wholeAngle = Vector2.Angle (mousePos - startPos, Vector2.right);
+		if (startPos.y > mousePos.y) {
 			wholeAngle = 360f - wholeAngle;
 		}
 		if (wholeAngle > 315f && wholeAngle < 360f || wholeAngle > 0f && wholeAngle < 15f) {

@@ -46,9 +46,9 @@ public class subwayDriveM : MonoBehaviour {
 					transform.Find ("tip").gameObject.SetActive (false);
 					transform.Find ("tip").GetComponent<RectTransform> ().DOKill ();
 				}
-				RaycastHit2D hit0 = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.zero);
-				if (hit0.collider != null&&hit0.collider.gameObject.tag == "drivegame") {
-					if (hit0.collider.gameObject.name == "koala_boy"||hit0.collider.gameObject.name == "koala_girl") {
+				RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.zero);
+				if (hit.collider != null&&hit.collider.gameObject.tag == "drivegame") {
+					if (hit.collider.gameObject.name == "koala_boy"||hit.collider.gameObject.name == "koala_girl") {
 						brameTia.AudioManager.instance.PlayButtonSound ();
 					}
 				}
@@ -139,9 +139,9 @@ public class subwayDriveM : MonoBehaviour {
 		transform.Find ("star").gameObject.SetActive (false);
 	}
 	
-	public moveDirection GetMoveDirection(Vector2 kolaPos, Vector2 mousePos) {
-		float wholeAngle = Vector2.Angle (mousePos - kolaPos, Vector2.right);
-		if (kolaPos.y > mousePos.y) {
+	public moveDirection GetMoveDirection(Vector2 startPos, Vector2 mousePos) {
+		float wholeAngle = Vector2.Angle (mousePos - startPos, Vector2.right);
+		if (startPos.y > mousePos.y) {
 			wholeAngle = 360f - wholeAngle;
 		}
 		if (wholeAngle > 315f && wholeAngle < 360f || wholeAngle > 0f && wholeAngle < 15f) {

@@ -194,14 +194,14 @@ public class tramDriveM : MonoBehaviour {
     /// <summary>
     /// 获得滑动方向
     /// </summary>
-    /// <param name="kolaPos">起始坐标</param>
+    /// <param name="startPos">起始坐标</param>
     /// <param name="mousePos">结束坐标</param>
     /// <returns></returns>
-    public moveDirection GetMoveDirection(Vector2 kolaPos, Vector2 mousePos)
+    public moveDirection GetMoveDirection(Vector2 startPos, Vector2 mousePos)
     {
-        float angle = Vector2.Angle(mousePos - kolaPos, Vector2.right);
+        float angle = Vector2.Angle(mousePos - startPos, Vector2.right);
 
-        if (kolaPos.y > mousePos.y)
+        if (startPos.y > mousePos.y)
         {
             angle = 360 - angle;
         }

@@ -163,10 +163,10 @@ public class underseatrainDriveM : MonoBehaviour
         transform.Find("star").gameObject.SetActive(false);
 
     }
-    public moveDirection GetMoveDirection(Vector2 kolaPos, Vector2 mousePos)
+    public moveDirection GetMoveDirection(Vector2 startPos, Vector2 mousePos)
     {
-        float angle = Vector2.Angle(mousePos - kolaPos, Vector2.right);
-        if (kolaPos.y > mousePos.y)
+        float angle = Vector2.Angle(mousePos - startPos, Vector2.right);
+        if (startPos.y > mousePos.y)
         {
             angle = 360 - angle;
         }

@@ -28,19 +28,19 @@ public class Stickers : GameBase
     {
         base.Start();
         string trainName = GameData.instance.trainName;
-        string bottomSrpritgeName = "_bottom";
-        string topSrpritgeName = "_top";
+        string bottomSpriteName = "_bottom";
+        string topSpriteName = "_top";
         int trainSortingOrder = 301;
 
         if (trainName == "steamtrain")
         {
-            bottomSrpritgeName = "_top";
-            topSrpritgeName = "_bottom";
+            bottomSpriteName = "_top";
+            topSpriteName = "_bottom";
             trainSortingOrder = 101;
         }
 
-        trainBody.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/Train/" + trainName + bottomSrpritgeName);
-        trainWheel.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/Train/" + trainName + topSrpritgeName);
+        trainBody.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/Train/" + trainName + bottomSpriteName);
+        trainWheel.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/Train/" + trainName + topSpriteName);
         trainWheel.GetComponent<SpriteRenderer>().sortingOrder = trainSortingOrder;
 
         Rect bodySpriteRect = trainBody.GetComponent<SpriteRenderer>().sprite.rect;
