@@ -362,66 +362,34 @@ public class SpriteDragLine : MonoBehaviour
             {
             	newYpos = min;
             }
-            Vector3 vector = new Vector3(startT.position.x, newYpos, 0);
-            if (singleDirection)
-            {
-                if (Vector3.Distance(vector, endT.position) >= Vector3.Distance(lastVector, endT.position))
-                {
-                    vector = lastVector;
-                }
-                lastVector = vector;
-            }
-            return vector;
+            return KeepSingleDirection(new Vector3(startT.position.x, newYpos, 0));
         }
 
         if (Mathf.Abs(startT.transform.position.y - endT.transform.position.y) <= 0.01f)
         {
 
-            float newXpos = pos.x;
-            if (newXpos > Mathf.Max(startT.position.x, endT.position.x))
-            {
-                newXpos = Mathf.Max(startT.position.x, endT.position.x);
-            }
-            else if (newXpos < Mathf.Min(startT.position.x, endT.position.x))
-            {
-                newXpos = Mathf.Min(startT.position.x, endT.position.x);
-            }
-            Vector3 vector = new Vector3(newXpos, startT.position.y, 0);
-            if (singleDirection)
-            {
-                if (Vector3.Distance(vector, endT.position) >= Vector3.Distance(lastVector, endT.position))
-                {
-                    vector = lastVector;
-                }
-                lastVector = vector;
-            }
-            return vector;
+            float newXpos = Mathf.Clamp(pos.x, Mathf.Min(startT.position.x, endT.position.x), Mathf.Max(startT.position.x, endT.position.x));
+            return KeepSingleDirection(new Vector3(newXpos, startT.position.y, 0));
         }
 
         float k = (endT.transform.position.y - startT.transform.position.y) / (endT.transform.position.x - startT.transform.position.x);
         float b = endT.transform.position.y - k * endT.transform.position.x;
 
-        float xpos = pos.x;
-        if (xpos > Mathf.Max(startT.position.x, endT.position.x))
-        {
-            xpos = Mathf.Max(startT.position.x, endT.position.x);
-        }
-        else if (xpos < Mathf.Min(startT.position.x, endT.position.x))
-        {
-            xpos = Mathf.Min(startT.position.x, endT.position.x);
-        }
+        float xpos = Mathf.Clamp(pos.x, Mathf.Min(startT.position.x, endT.position.x), Mathf.Max(startT.position.x, endT.position.x));
+        return KeepSingleDirection(new Vector3(xpos, k * xpos + b, pos.z));
+    }
 
-        Vector3 pointOnLine = new Vector3(xpos, k * xpos + b, pos.z);
+    private Vector3 KeepSingleDirection(Vector3 vector)
+    {
         if (singleDirection)
         {
-            if (Vector3.Distance(pointOnLine, endT.position) >= Vector3.Distance(lastVector, endT.position))
+            if (Vector3.Distance(vector, endT.position) >= Vector3.Distance(lastVector, endT.position))
             {
-                pointOnLine = lastVector;
+                vector = lastVector;
             }
-            lastVector = pointOnLine;
+            lastVector = vector;
         }
-
-        return pointOnLine;
+        return vector;
     }
 
     public bool LineEnd()
